@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MessageShowPromotion : EventMessage {
+	public PromotionWindowData pwd;
+	
+	public MessageShowPromotion(JSON json) {
+		pwd = new PromotionWindowData(json);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MessageStopReel : EventMessage {
+    public UIReel reel;
+
+	public MessageStopReel(UIReel reel) {
+        this.reel = reel;
+	}
+}
