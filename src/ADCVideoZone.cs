@@ -1,13 +1,5 @@
 using UnityEngine;
 			
-			/// <summary>
-			/// Zone kinds an ADCVideoZone can carry; only the zoneId and this type are stored.
-			/// </summary>
-			public enum ADCVideoZoneType 
-			{
-				Native,
-				Interstitial
-			};
 			public class ADCVideoZone 
 			{
 				public ADCVideoZoneType zoneType;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UIEnumerators;
 
 public class BonusTimerDialog:DialogBase
 {

@@ -68,7 +68,7 @@ public class EventAggregator : MonoBehaviour {
 		current.listeners[eventType] -= listener;
 	}
 	
-	public static void CallEvent(ESlotEvent eventType, EventMessage message) {
+	public static void CallEvent(ESlotEvent eventType, EventMessage message = null) {
 		if(current == null) return;
 		
 		// Listeners run synchronously; a null delegate means nobody is subscribed.

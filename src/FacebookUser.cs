@@ -80,9 +80,9 @@ public class FacebookUser
 				// Callbacks accumulate; each call adds its handler, and a cache hit returns
 				// without invoking them.
 				onImageLoaded += onLoaded;
-				if(CacheManager.isCached(fb_id + ".jpg"))
+				if(GameCache.isCached(fb_id + ".jpg"))
 				{
-						fb_image = CacheManager.LoadTexture(fb_id + ".jpg");
+						fb_image = GameCache.LoadTexture(fb_id + ".jpg");
 						imgIsLoaded = true;
 
 						// Loading the logged-in player's own picture, cached or fetched, is what
@@ -99,7 +99,7 @@ public class FacebookUser
 				if(string.IsNullOrEmpty(res.Error))
 				{
 						fb_image = res.Texture;
-						CacheManager.SaveTexture(fb_image, fb_id + ".jpg");
+						GameCache.SaveTexture(fb_image, fb_id + ".jpg");
 				}
 				// Marked loaded even when the request failed, so fb_image may stay null with
 				// imgIsLoaded true.

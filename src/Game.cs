@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Facebook.Unity;
-using Assets.bugreport.Scripts.core;
 
 /// <summary>
 /// Persistent root object kept across scene loads; the static current gives other code access to

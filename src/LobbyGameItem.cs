@@ -83,7 +83,7 @@ public class LobbyGameItem : MonoBehaviour
     {
         if (!isUnlocked)
         {
-            DialogManager.ShowDialog(EDialogType.GameUnlockShopDialog, 
+            DialogManager.ShowDialog(EDialogType.GameIsLockedDialog, 
                 new Dictionary<string, object>
             {
                 { "game_id", game_id },

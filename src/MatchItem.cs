@@ -38,7 +38,7 @@ public class MatchItem
             spriteComponent.height = (int)size.y;
             uiitem.transform.localPosition = pos;
         // Wild and scatter tiles get a half-scale caption 30 units below centre.
-        if (itemType != EMatch3ItemType.icon)
+        if (itemType != EMatch3ItemType.item)
         {
                 var textSprite = NGUITools.AddChild<UI2DSprite>(uiitem.gameObject);
             textSprite.depth = 3;

@@ -50,7 +50,7 @@ public class MuseumGamePack : MonoBehaviour
 	/// </summary>
 	void ShowDialog(string descr)
 	{
-		var dlType = EDialogType.MuseumInfo;
+		var dlType = EDialogType.WeaponDiscriptionDialog;
 		var args = new System.Collections.Generic.Dictionary<string, object>();
 		args.Add("descr", descr);
 		DialogManager.ShowDialog (dlType, args);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Glb.ScriptData;
 
 /// <summary>
 /// Holds stop settings for one reel, copied from SlotGame.CurrentSpinMode. bounceDuration and

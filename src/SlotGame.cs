@@ -577,7 +577,7 @@ public class SlotGame : MonoBehaviour
 					if (string.IsNullOrEmpty (mes.bg_base_url)) {
 						PriceManager.OpenShopDialog (EBuyDialogType.coins);
 					} else {
-						DialogManager.ShowDialog (EDialogType.SpecialOffer2, new Dictionary<string, object> { { "message", mes } });
+						DialogManager.ShowDialog (EDialogType.SpecialOfferDialog, new Dictionary<string, object> { { "message", mes } });
 					}
 					break;
 				}
@@ -843,7 +843,7 @@ public class SlotGame : MonoBehaviour
 	void OnLevelUp(EventMessage mes)
 	{
 		var messageOptions = new Dictionary<string, object> { { "message", mes } };
-		DialogManager.ShowDialog(EDialogType.LevelUpCongratulation, messageOptions);
+		DialogManager.ShowDialog(EDialogType.LevelUpDialog, messageOptions);
 		// The config is requested again after a level up so the line and bet steps can change.
 		GetGameConfig();
 	}
@@ -875,7 +875,7 @@ public class SlotGame : MonoBehaviour
 	{
 		MessageShowArtefact message = (MessageShowArtefact)mes;
 		var messageOptions = new Dictionary<string, object> { { "message", message  } };
-		DialogManager.ShowDialog(EDialogType.RandomArteDialog, messageOptions);
+		DialogManager.ShowDialog(EDialogType.ArtefactDialog, messageOptions);
 	}
 	
 	void OnRateUs(EventMessage mes)
@@ -887,7 +887,7 @@ public class SlotGame : MonoBehaviour
 	{
 		MessageGameAvailable message = (MessageGameAvailable)mes;
 		var messageOptions = new Dictionary<string, object> { { "message", message  } };
-		DialogManager.ShowDialog(EDialogType.NewGameAvailable, messageOptions);
+		DialogManager.ShowDialog(EDialogType.NewGameUnlocked, messageOptions);
 	}
 	
 	
@@ -897,7 +897,7 @@ public class SlotGame : MonoBehaviour
 		
 		if (!message.hide_result) {
 			var messageOptions = new Dictionary<string, object> { { "message", message } };
-			DialogManager.ShowDialog(EDialogType.PopupFreeSpins, messageOptions);
+			DialogManager.ShowDialog(EDialogType.FreeSpinsResultDialog, messageOptions);
 		}
 	}
 

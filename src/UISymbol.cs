@@ -33,7 +33,7 @@ public class UISymbol : MonoBehaviour {
     int activeDepth = -12;
 
     void Awake() {
-        spriteSymbol = GUITools.AddChild<SpriteRenderer>(gameObject);
+        spriteSymbol = NGUITools.AddChild<SpriteRenderer>(gameObject);
     }
     /// <summary>
     /// While activeUntilSpin is set, only the frame and text sprite are cleared and the symbol
@@ -139,7 +139,7 @@ public class UISymbol : MonoBehaviour {
             return;
         }
         if(textSprite == null) {
-            textSprite = GUITools.AddChild<SpriteRenderer>(gameObject);
+            textSprite = NGUITools.AddChild<SpriteRenderer>(gameObject);
         }
         textSprite.sortingOrder = 5;
         textSprite.transform.localPosition = pos;

@@ -29,7 +29,7 @@ public class UISymbol_bkp : MonoBehaviour {
     int activeDepth = -12;
 
     void Awake() {
-        spriteSymbol1 = GUITools.AddChild<UI2DSprite>(gameObject);
+        spriteSymbol1 = NGUITools.AddChild<UI2DSprite>(gameObject);
     }
 
     public void SetNormal(bool resetState = false) {

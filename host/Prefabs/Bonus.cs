@@ -1,0 +1,9 @@
+// Prefabs of the Bonus area.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void RegisterBonusPrefabs()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+// Prefabs of the Lobby area.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void RegisterLobbyPrefabs()
+	{
+	}
+}

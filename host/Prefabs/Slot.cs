@@ -1,0 +1,9 @@
+// Prefabs of the Slot area.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void RegisterSlotPrefabs()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+// Prefabs of the Spin area.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void RegisterSpinPrefabs()
+	{
+	}
+}

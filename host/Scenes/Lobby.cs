@@ -1,0 +1,10 @@
+// The lobby scene.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void BuildLobby()
+	{
+		Engine.Create<LobbyScreen>("LobbyScreen");
+	}
+}

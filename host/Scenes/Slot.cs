@@ -1,0 +1,10 @@
+// The slot scene.
+using UnityEngine;
+
+public static partial class GameHost
+{
+	static void BuildSlot()
+	{
+		Engine.Create<ScreenSlot>("ScreenSlot");
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// The options of a ShowPromotionWindow command.
+/// </summary>
+public class PromotionWindowData
+{
+	public JSON options;
+
+	public PromotionWindowData(JSON json)
+	{
+		options = json.ToJSON("options");
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Stand-in for NGUI's UIRect (NGUI is not available here): the base of widgets and panels, which carry an alpha.
+public abstract class UIRect : MonoBehaviour
+{
+	public abstract float alpha { get; set; }
+}
