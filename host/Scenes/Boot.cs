@@ -19,7 +19,7 @@ public static partial class GameHost
 		Engine.Create<GameServer>("GameServer").domain = ServerUrl;
 		Engine.Create<DialogManager>("DialogManager");
 		Engine.Create<Transition>("Transition").anim.spriteList.Add(new Sprite());
-		Engine.Create("Sound", null, typeof(GameSound), typeof(SoundBackground));
+		Engine.Create("Music", null, typeof(AudioSource), typeof(SoundBackground));
 		Engine.Create<SpriteVideoCache>("SpriteVideoCache");
 		Engine.Create<LinesTexturesCache>("LinesTexturesCache");
 		Engine.Create<OtherGamesController>("OtherGamesController");

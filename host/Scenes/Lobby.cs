@@ -5,6 +5,7 @@ public static partial class GameHost
 {
 	static void BuildLobby()
 	{
+		Engine.Create<DialogManager>("DialogManager");
 		Engine.Create<LobbyScreen>("LobbyScreen");
 	}
 }

@@ -5,6 +5,7 @@ public static partial class GameHost
 {
 	static void BuildMuseum()
 	{
+		Engine.Create<DialogManager>("DialogManager");
 		Engine.Create<ScreenMuseum>("ScreenMuseum");
 	}
 }

@@ -5,6 +5,7 @@ public static partial class GameHost
 {
 	static void BuildSlot()
 	{
+		Engine.Create<DialogManager>("DialogManager");
 		Engine.Create<ScreenSlot>("ScreenSlot");
 	}
 }
