@@ -1,0 +1,94 @@
+// The JSON reader on the replies the game parses, and the EventAggregator queue run on the engine's frames.
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests
+{
+	[Fact]
+	public void JsonReadsRepliesAsTheGameParsesThem()
+	{
+		JSON reply = new JSON("{\"config\":{\"spinModes\":[{\"normal\":{\"directions\":[1,1,-1],\"spinSpeed\":2.5,"
+			+ "\"spinDuration\":\"2000\",\"spinStartDelay\":[0,100.0,200],\"win\":{\"time_all_win_lines\":2500,\"show_all_win_lines\":false}}}]},"
+			+ "\"win\":{\"list\":[{\"pos\":[[0],[1,2],[]]}]},\"player\":{\"money1\":1234.5,\"experience\":9000000000,\"level\":3}}");
+
+		SpinMode mode = new SpinMode(reply.ToJSON("config").ToArray<JSON>("spinModes")[0].ToJSON("normal"));
+		Assert.Equal(new[] { 1, 1, -1 }, mode.directions);
+		Assert.Equal(2.5f, mode.spinSpeed);
+		Assert.Equal(2f, mode.spinDuration);
+		Assert.Equal(new[] { 0f, 0.1f, 0.2f }, mode.spinStartDelay);
+		Assert.Equal(2.5f, mode.winParameters.time_all_win_lines);
+		Assert.False(mode.winParameters.show_all_win_lines);
+		Assert.True(mode.winParameters.show_win_animations);
+
+		int[][] pos = reply.ToJSON("win").ToArray<JSON>("list")[0].ToArray<int[]>("pos");
+		Assert.Equal(new[] { new[] { 0 }, new[] { 1, 2 }, new int[0] }, pos);
+
+		JSON player = reply.ToJSON("player");
+		Assert.Equal(1234.5f, player.ToFloat("money1"));
+		Assert.Equal(9000000000L, player.ToLong("experience"));
+		Assert.Equal(3, new PlayerState(player).level);
+
+		// Missing keys give defaults, and a missing object reads as an empty one.
+		Assert.Equal(0, player.ToInt("nothing"));
+		Assert.Null(player.ToString("nothing"));
+		Assert.Empty(reply.ToArray<JSON>("nothing"));
+		Assert.Empty(reply.ToJSON("nothing").fields);
+
+		Price price = new Price(ECurrencyType.coin, new JSON("{\"packet\":\"coins_1\",\"price\":0.99,\"count\":1000,\"count_total\":1200.0,\"flag\":\"best_value\"}"));
+		Assert.Equal(("coins_1", 0.99f, 1000, 1200, true), (price.packetName, price.currencyCost, price.currencyCount, price.currencyTotal, price.isBestValue));
+
+		Assert.Equal(reply.serialized, new JSON(reply.serialized).serialized);
+	}
+
+	static List<string> StartQueue(params (ESlotEvent e, float time)[] events)
+	{
+		Engine.Reset();
+		Engine.LogWriter = null;
+		EventAggregator.InitEventAggregator();
+		Engine.Frame();
+		List<string> seen = new List<string>();
+		foreach (var ev in events)
+		{
+			ESlotEvent e = ev.e;
+			EventAggregator.AddListener(e, m => seen.Add(e + "@" + Mathf.RoundToInt(Time.time * 30)));
+			EventAggregator.AddEventToQueue(e, null, ev.time);
+		}
+		EventAggregator.ExecuteQueue();
+		return seen;
+	}
+
+	[Fact]
+	public void QueueRunsInOrderWithEachEventsDelay()
+	{
+		List<string> seen = StartQueue((ESlotEvent.SlotEventWin, 1f), (ESlotEvent.SlotEventBigWin, 0.5f), (ESlotEvent.SlotEventMegaWin, 0f));
+		Engine.Run(3);
+		Assert.Equal(new[] { "SlotEventWin@1", "SlotEventBigWin@31", "SlotEventMegaWin@46" }, seen);
+		Assert.False(EventAggregator.current.queueIsRuning);
+	}
+
+	[Fact]
+	public void QueueWaitsWhilePausedUntilResumed()
+	{
+		List<string> seen = StartQueue((ESlotEvent.SlotEventWin, 0f), (ESlotEvent.QueueEventPause, 0f), (ESlotEvent.SlotEventBigWin, 0f));
+		Engine.Run(2);
+		Assert.Equal(new[] { "SlotEventWin", "QueueEventPause" }, seen.ConvertAll(s => s.Split('@')[0]));
+		EventAggregator.CallEvent(ESlotEvent.QueueEventResume);
+		Engine.Run(1);
+		Assert.Equal("SlotEventBigWin", seen[2].Split('@')[0]);
+	}
+
+	[Fact]
+	public void QueueRepeatsTheLoopUntilAListenerEndsIt()
+	{
+		List<string> seen = StartQueue((ESlotEvent.SlotEventWin, 0f), (ESlotEvent.QueueEventStartLoop, 0f), (ESlotEvent.SlotEventBigWin, 0.1f), (ESlotEvent.QueueEventFinishLoop, 0f));
+		Engine.Run(1);
+		int loops = seen.FindAll(s => s.StartsWith("SlotEventBigWin")).Count;
+		Assert.True(loops > 3, string.Join(",", seen));
+		Assert.True(EventAggregator.current.queueIsRuning);
+		EventAggregator.ClearQueue();
+		Engine.Run(1);
+		Assert.False(EventAggregator.current.queueIsRuning);
+		Assert.Equal(loops, seen.FindAll(s => s.StartsWith("SlotEventBigWin")).Count);
+	}
+}
