@@ -104,7 +104,7 @@ public static partial class GameHost
 			sb.AppendLine("dialogs: " + string.Join(", ", DialogManager.current.dialogsList.Select(d => d.GetType().Name)));
 		}
 		foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
-			if (!string.IsNullOrEmpty(label.text)) sb.AppendLine("  " + PathOf(label.transform) + ": " + label.text.Replace("\n", " / "));
+			if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.AppendLine("  " + PathOf(label.transform) + ": " + label.text.Replace("\n", " / "));
 		return sb.ToString();
 	}
 

@@ -98,7 +98,7 @@ public class DialogManager : MonoBehaviour
         if (dialogsList[dialogsList.Count - 1].OnBackPress())
         {
             dialogsList[dialogsList.Count - 1].HideDialog();
-            return true; //закрываем окно
+            return false; //закрываем окно
         }
         return false;
     }

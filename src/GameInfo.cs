@@ -2,9 +2,9 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// One entry of the games/list reply: {"id", "name", "unlocked", "built_in", "url"}, url being
-/// where the machine bundle is downloaded from. The bundle is read from cacheUrl: the cache folder,
-/// or the streaming assets for a game built into the app.
+/// One entry of the games/list reply: {"id", "name", "unlocked", "built_in", "loadUrl"}, loadUrl
+/// being where the machine bundle is downloaded from. The bundle is read from cacheUrl: the cache
+/// folder, or the streaming assets for a game built into the app.
 /// </summary>
 public class GameInfo
 {
@@ -20,7 +20,7 @@ public class GameInfo
 		name = json.ToString("name");
 		unlocked = json.ToBoolean("unlocked");
 		built_in = json.ToBoolean("built_in");
-		loadUrl = json.ToString("url");
+		loadUrl = json.ToString("loadUrl");
 	}
 
 	public int id

@@ -1,12 +1,12 @@
 /// <summary>
-/// The options of a ShowPromotionWindow command.
+/// The options of a ShowPromotionWindow command, as the special offer dialog reads them.
 /// </summary>
 public class PromotionWindowData
 {
-	public JSON options;
+	public MessageSpecialOffer offer;
 
 	public PromotionWindowData(JSON json)
 	{
-		options = json.ToJSON("options");
+		offer = new MessageSpecialOffer(json);
 	}
 }

@@ -178,6 +178,7 @@ public class SlotGame : MonoBehaviour
 		EventAggregator.AddListener(ESlotEvent.SlotEventPrepareStartFreeSpins, OnPrepareStartFreeSpins);
 		EventAggregator.AddListener(ESlotEvent.SlotEventPrepareStartBonusGame, OnPrepareStartStartBonusGame);
 		EventAggregator.AddListener(ESlotEvent.SlotEventShowFreeSpinsWin, OnShowFreeSpinsWin);
+		EventAggregator.AddListener(ESlotEvent.SlotEventShowPromotion, OnShowPromotion);
 	}
 
 	void OnDestroy(){
@@ -205,6 +206,8 @@ public class SlotGame : MonoBehaviour
 		EventAggregator.RemoveListener(ESlotEvent.SlotEventPrepareStartFreeSpins, OnPrepareStartFreeSpins);
 		EventAggregator.RemoveListener(ESlotEvent.SlotEventPrepareStartBonusGame, OnPrepareStartStartBonusGame);
 		EventAggregator.RemoveListener(ESlotEvent.SlotEventShowFreeSpinsWin, OnShowFreeSpinsWin);
+		EventAggregator.RemoveListener(ESlotEvent.SlotEventShowPromotion, OnShowPromotion);
+		DialogBase.OnCloseDialog -= OnPromotionClosed;
 		// Queued events are dropped so none of them runs after this object is gone.
 		EventAggregator.ClearQueue();
 		
@@ -899,6 +902,21 @@ public class SlotGame : MonoBehaviour
 			var messageOptions = new Dictionary<string, object> { { "message", message } };
 			DialogManager.ShowDialog(EDialogType.FreeSpinsResultDialog, messageOptions);
 		}
+	}
+
+	void OnShowPromotion(EventMessage mes)
+	{
+		MessageShowPromotion message = (MessageShowPromotion)mes;
+		DialogBase.OnCloseDialog += OnPromotionClosed;
+		DialogManager.ShowDialog(EDialogType.SpecialOfferDialog, new Dictionary<string, object> { { "message", message.pwd.offer } });
+	}
+
+	// The queue paused for the offer goes on when the offer closes.
+	void OnPromotionClosed(DialogBase dialog)
+	{
+		if (dialog.GetDialogType() != EDialogType.SpecialOfferDialog) return;
+		DialogBase.OnCloseDialog -= OnPromotionClosed;
+		EventAggregator.CallEvent(ESlotEvent.QueueEventResume, null);
 	}
 
 	public UISymbol GetSymbolOnReel(int reel_id, int pos_on_reel)

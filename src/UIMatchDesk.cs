@@ -426,7 +426,7 @@ public class UIMatchDesk : MonoBehaviour {
         RemoveWonCombinations(wonComb);
         yield return new WaitForSeconds(0.3f);
         GenerateNewItems();
-        yield return new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.3f);
         combo++;
       }
     }

@@ -19,9 +19,14 @@ public static partial class GameHost
 		Engine.Create<GameServer>("GameServer").domain = ServerUrl;
 		Engine.Create<DialogManager>("DialogManager");
 		Engine.Create<Transition>("Transition").anim.spriteList.Add(new Sprite());
-		Engine.Create("Music", null, typeof(AudioSource), typeof(SoundBackground));
+		// The background music (a looping placeholder clip) plays in the lobby and the museum.
+		SoundBackground music = Engine.Create("Music", null, typeof(AudioSource), typeof(SoundBackground)).GetComponent<SoundBackground>();
+		music.levelsForPlay.AddRange(new[] { "lobby", "museum" });
+		music.GetComponent<AudioSource>().clip = new AudioClip { name = "music" };
+		music.GetComponent<AudioSource>().loop = true;
 		Engine.Create<SpriteVideoCache>("SpriteVideoCache");
 		Engine.Create<LinesTexturesCache>("LinesTexturesCache");
 		Engine.Create<OtherGamesController>("OtherGamesController");
+		Engine.Create<FacebookManager>("FacebookManager");
 	}
 }

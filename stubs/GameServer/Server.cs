@@ -49,6 +49,8 @@ namespace GameServerStandIn
         public List<string> Log = new List<string>();
         public Dictionary<string, PlayerData> Players = new Dictionary<string, PlayerData>();
         public bool Echo;
+        /// <summary>Balance of a new player (setting --money1 / GAME_SERVER_MONEY1), e.g. low to reach the no-money offer.</summary>
+        public double StartMoney1 = 10000;
 
         readonly Dictionary<string, Func<Req, Dictionary<string, object>>> routes = new Dictionary<string, Func<Req, Dictionary<string, object>>>();
         readonly Random keys;
@@ -208,7 +210,7 @@ namespace GameServerStandIn
         PlayerData NewPlayer(string key)
         {
             if (string.IsNullOrEmpty(key)) key = Hex(16);
-            PlayerData p = new PlayerData { Key = key, Secret = Hex(16), Id = Players.Count + 1 };
+            PlayerData p = new PlayerData { Key = key, Secret = Hex(16), Id = Players.Count + 1, Money1 = StartMoney1 };
             p.Rng = new Random(Seed * 7919 + p.Id);
             p.DailyAt = p.BonusAt = DateTime.UtcNow;
             DrawDaily(p);
@@ -227,12 +229,14 @@ namespace GameServerStandIn
         {
             string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "8088";
             string seed = Environment.GetEnvironmentVariable("GAME_SERVER_SEED") ?? "1";
+            string money1 = Environment.GetEnvironmentVariable("GAME_SERVER_MONEY1") ?? "10000";
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port") port = args[i + 1];
                 if (args[i] == "--seed") seed = args[i + 1];
+                if (args[i] == "--money1") money1 = args[i + 1];
             }
-            Server s = new Server(int.Parse(seed)) { Echo = true };
+            Server s = new Server(int.Parse(seed)) { Echo = true, StartMoney1 = double.Parse(money1, CultureInfo.InvariantCulture) };
             s.Start(int.Parse(port));
             Console.WriteLine("game server stand-in on " + s.BaseUrl + " seed " + seed);
             ManualResetEvent quit = new ManualResetEvent(false);

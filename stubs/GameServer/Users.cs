@@ -35,7 +35,7 @@ namespace GameServerStandIn
 
         static Dictionary<string, object> Settings(PlayerData p)
         {
-            return J("ad_show_after_launch", "static_interstitial", "ad_show_in_lobby", "nothing", "ad_show_before_exit", "video_interstitial",
+            return J("ad_show_after_launch", "video_interstitial", "ad_show_in_lobby", "static_interstitial", "ad_show_before_exit", "video_interstitial",
                 "ad_rewardvideo_left", p.RewardVideoLeft, "ad_rewardvideo_money1", RewardVideoMoney1,
                 "ad_banner_platforms", new[] { "seldatra" },
                 "ad_static_platforms", new[] { "seldatra", "applovin", "chartboost" },

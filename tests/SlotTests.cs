@@ -1,0 +1,313 @@
+// The slot machine (issue 5): a job a test through the lobby tile and the slot's buttons, then the rules they rest
+// on (bet stepping, CanSpin, the queue SlotGame fills after a stop).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+
+public class SlotTests
+{
+	// Boots, lets the test set the player on the server, and opens game 1 from its lobby tile.
+	static Harness Open(Action<PlayerData> setup = null, int seed = 1)
+	{
+		Harness h = new Harness(seed).Boot();
+		PlayerData p = P(h);
+		p.Wild = p.Scatter = p.Bonus = 0;
+		if (setup != null) setup(p);
+		h.Run("tap LobbyGameItem#0 OnClick", "wait 3");
+		Assert.Contains("scene: slot", h.Show());
+		return h;
+	}
+
+	static PlayerData P(Harness h) { return h.Server.Players[GameServer.key]; }
+
+	static int Spins(Harness h) { return h.Server.Log.Count(l => l.StartsWith("games/spin")); }
+
+	// The next spin shows the symbol on the middle row (line 1) of each reel, with the plainest symbols above and below.
+	static void Force(Harness h, params int[] middle)
+	{
+		P(h).ForceStops = middle.Select((s, i) =>
+		{
+			int[] strip = Server.Strips(1)[i];
+			return Enumerable.Range(0, 30).Where(k => strip[(k + 1) % 30] == s).OrderBy(k => Math.Max(strip[k], strip[(k + 2) % 30])).First();
+		}).ToArray();
+	}
+
+	// Symbol ids on the reels, [reel][row], as their labels show them.
+	static int[][] Shown()
+	{
+		return UnityEngine.Object.FindObjectsOfType<UIReel>().OrderBy(r => r.id)
+			.Select(r => r.symbols_on_reel.Select(s => int.Parse(s.GetComponent<UILabel>().text.Trim('[', ']'))).ToArray()).ToArray();
+	}
+
+	static int[][] ServerValues(Harness h)
+	{
+		int[] stops = P(h).Games[1].Stops;
+		return Enumerable.Range(0, 5).Select(i => Enumerable.Range(0, 3).Select(r => Server.Strips(1)[i][(stops[i] + r) % 30]).ToArray()).ToArray();
+	}
+
+	[Fact]
+	public void SpinChargesStakeStopsOnServerSymbolsAndPaysWin()
+	{
+		using (Harness h = Open())
+		{
+			Force(h, 1, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnButtonClick", "wait 0.5");
+			Assert.Contains("money1Label: 9980", h.Show());
+			h.Run("wait 3.5");
+			Assert.Equal(ServerValues(h), Shown());
+			string show = h.Show();
+			double win = P(h).Money1 - 9980;
+			Assert.True(win > 0);
+			Assert.Contains("money1Label: " + P(h).Money1, show);
+			Assert.Contains("winLabel: WIN " + win, show);
+			show = h.Run("wait 1.5", "show");
+			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
+			Assert.Contains("Reel 0/Row 1: [1]", show);
+		}
+	}
+
+	[Fact]
+	public void StopButtonStopsReelsEarly()
+	{
+		using (Harness h = Open())
+		{
+			h.Run("tap UISpinButton OnButtonClick", "wait 0.8");
+			Assert.Contains("UISpinButton/label: STOP", h.Show());
+			// The automatic stop would come 1.5 s after the reply; the button stops every reel at once.
+			h.Run("tap UISpinButton OnButtonClick", "wait 0.6");
+			Assert.All(UnityEngine.Object.FindObjectsOfType<UIReel>(), r => Assert.Equal(UIReel.EReelMode.Stoped, r.reelMode));
+			Assert.Equal(ServerValues(h), Shown());
+		}
+	}
+
+	[Fact]
+	public void AutoSpinRunsUntilStoppedOrMoneyRunsOut()
+	{
+		using (Harness h = Open(p => { p.Level = 5; p.Experience = 1000; }))
+		{
+			h.Run("tap UISpinButton OnAutoClick", "wait 12");
+			Assert.True(Spins(h) >= 3);
+			Assert.Contains("UISpinButton/label: AUTO", h.Show());
+			h.Run("tap UISpinButton OnAutoClick");
+			int spins = Spins(h);
+			h.Run("wait 6");
+			Assert.InRange(Spins(h), spins, spins + 1);
+			Assert.False(UISpinButton.current.IsAutoMode);
+			// Money for one spin only: the next one asks for an offer and auto mode ends.
+			P(h).Money1 = 20;
+			Player.current.money1 = 20;
+			Force(h, 1, 2, 3, 4, 5);
+			h.Run("tap UISpinButton OnAutoClick", "wait 8");
+			Assert.Equal(0, P(h).Money1);
+			Assert.False(UISpinButton.current.IsAutoMode);
+			Assert.Contains("promotion/check_no_money_spin key=" + GameServer.key, h.Server.Log);
+		}
+	}
+
+	[Fact]
+	public void LinesAndBetStepWrapAndMaxBet()
+	{
+		using (Harness h = Open())
+		{
+			h.Run("tap GamePanelController OnLinesPlusClick");
+			Assert.Contains("linesLabel: 1", h.Show());
+			h.Run("tap GamePanelController OnLinesMinusClick", "tap GamePanelController OnBetPlusClick");
+			Assert.Contains("betLabel: 2", h.Show());
+			Assert.Contains("totalBetLabel: 40", h.Show());
+			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnBetMinusClick");
+			Assert.Contains("betLabel: 5", h.Show());
+			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnMaxBetClick");
+			Assert.Contains("totalBetLabel: 100", h.Show());
+			h.Run("tap UISpinButton OnButtonClick", "wait 0.5");
+			Assert.Contains("money1Label: 9900", h.Show());
+		}
+	}
+
+	[Fact]
+	public void NotEnoughCoinsOpensTheOfferOrTheShop()
+	{
+		using (Harness h = Open(p => p.Money1 = 10))
+		{
+			h.Run("tap UISpinButton OnButtonClick", "wait 1");
+			Assert.Contains("SpecialOfferDialog", h.Show());
+			// Once the offer is over the coin shop opens instead.
+			P(h).OfferUntil = DateTime.UtcNow.AddSeconds(-1);
+			h.Run("key escape", "wait 1", "tap UISpinButton OnButtonClick", "wait 1");
+			Assert.Contains("dialogs: BuyDialog", h.Show());
+			Assert.Equal(0, Spins(h));
+		}
+	}
+
+	[Fact]
+	public void FreeSpinsRunByThemselvesAndShowTheResult()
+	{
+		using (Harness h = Open())
+		{
+			Force(h, Server.Scatter, Server.Scatter, Server.Scatter, 1, 2);
+			h.Run("tap UISpinButton OnButtonClick", "wait 9");
+			Assert.Contains("CongratulationsDialog", h.Show());
+			Assert.Contains("FREE SPINS!", h.Show());
+			h.Run("tap CongratulationsDialog OnStartClick", "wait 2");
+			Assert.Contains("freeSpinsLabel: FREE SPINS", h.Show());
+			for (int i = 0; i < 20 && !h.Show().Contains("FreeSpinsResultDialog"); i++) h.Run("wait 5");
+			Assert.Contains("FreeSpinsResultDialog", h.Show());
+			Assert.True(Spins(h) >= 11);
+			h.Run("key escape", "wait 1");
+			Assert.Contains("UISpinButton/label: SPIN", h.Show());
+		}
+	}
+
+	[Fact]
+	public void ExtraSymbolCountersFollowThePlayerAndOpenTheShop()
+	{
+		using (Harness h = Open(p => { p.Wild = 3; p.Scatter = 1; p.Bonus = 2; }))
+		{
+			string show = h.Show();
+			Assert.Contains("wildContainer/label: 3", show);
+			Assert.Contains("scatterContainer/label: 1", show);
+			Assert.Contains("bonusContainer/label: 2", show);
+			h.Run("tap ExtraContainer OnContainerClick");
+			Assert.Contains("ExtraShopDialog", h.Show());
+		}
+	}
+
+	[Fact]
+	public void MenuOpensPaytablePages()
+	{
+		using (Harness h = Open())
+		{
+			h.Run("tap GamePanelController OnMenuClick", "tap MenuDialog OnPayoutsClick");
+			Assert.Contains("PAYTABLE 1/3", h.Show());
+			h.Run("tap UIPayTable OnNextClick");
+			Assert.Contains("PAYTABLE 2/3", h.Show());
+			Assert.DoesNotContain("PAYTABLE 1/3", h.Show());
+		}
+	}
+
+	[Fact]
+	public void BoostBoughtWithGemsMultipliesTheWin()
+	{
+		using (Harness h = Open())
+		{
+			h.Run("tap BoostPanelController OnOpenButtonClick", "wait 0.5");
+			Assert.Contains("BoostPanel/content/cost1: 5", h.Show());
+			h.Run("tap BoostPanelController OnBuy1Click", "wait 0.5");
+			Assert.Contains("money2Label: 25", h.Show());
+			Assert.Contains("BOOST x2", h.Show());
+			Force(h, 1, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnButtonClick", "wait 6");
+			string show = h.Show();
+			Assert.Contains("multiplierLabel: x2", show);
+			Assert.Contains("money1Label: " + P(h).Money1, show);
+			Assert.Contains("winLabel: WIN " + (P(h).Money1 - 9980), show);
+		}
+	}
+
+	[Fact]
+	public void ArtifactsPanelShowsTheGamesPack()
+	{
+		using (Harness h = Open())
+		{
+			h.Run("tap ArtifactsPanelController OnOpenButtonClick", "wait 0.5");
+			string show = h.Show();
+			Assert.Contains("ArtifactsPanel/content/title: ARTIFACTS", show);
+			Assert.Contains("indicator4/label: artifact 4 found", show);
+			Assert.All(UnityEngine.Object.FindObjectsOfType<ArtifactsPanelController>()[0].artifacts, a => Assert.NotNull(a.sprite2D));
+		}
+	}
+
+	// Listeners in the lobby, counted before the slot and after leaving it.
+	static int Listeners()
+	{
+		var field = typeof(EventAggregator).GetField("listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		var all = (Dictionary<ESlotEvent, Action<EventMessage>>)field.GetValue(EventAggregator.current);
+		return all.Values.Sum(a => a == null ? 0 : a.GetInvocationList().Length)
+			+ (Player.OnPlayerMoney1Changed == null ? 0 : Player.OnPlayerMoney1Changed.GetInvocationList().Length)
+			+ (Player.OnBoostChanged == null ? 0 : Player.OnBoostChanged.GetInvocationList().Length)
+			+ (SlotGame.OnBetChange == null ? 0 : SlotGame.OnBetChange.GetInvocationList().Length);
+	}
+
+	[Fact]
+	public void BackAndMenuLeaveToLobbyWithoutLeakingListeners()
+	{
+		using (Harness h = new Harness().Boot())
+		{
+			int lobby = Listeners();
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap UISpinButton OnButtonClick", "key escape");
+			Assert.Contains("scene: slot", h.Show());
+			h.Run("wait 6", "key escape", "wait 1");
+			Assert.Contains("scene: lobby", h.Show());
+			Assert.Equal(lobby, Listeners());
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap GamePanelController OnMenuClick", "tap MenuDialog OnLobbyClick", "wait 1");
+			Assert.Contains("scene: lobby", h.Show());
+			Assert.Equal(lobby, Listeners());
+		}
+	}
+
+	[Fact]
+	public void BetStepsMoveOffStepValuesAndWrap()
+	{
+		using (Harness h = Open())
+		{
+			SlotGame g = SlotGame.current;
+			g.ParseGameConfig(new JSON("{\"line_increment\":[1,5,10],\"bet_increment\":[1,2,5]}"));
+			g.bet = 3; g.IncrementBet();
+			Assert.Equal(5f, g.bet);
+			g.IncrementBet();
+			Assert.Equal(1f, g.bet);
+			g.DecrementBet();
+			Assert.Equal(5f, g.bet);
+			g.lines = 10; g.IncrementLines();
+			Assert.Equal(1, g.lines);
+			g.DecrementLines();
+			Assert.Equal(10, g.lines);
+		}
+	}
+
+	[Fact]
+	public void CanSpinNeedsTheStakeOrFreeSpinsAndAsksOnceForAnOffer()
+	{
+		using (Harness h = Open())
+		{
+			SlotGame g = SlotGame.current;
+			Assert.True(g.CanSpin());
+			Player.current.money1 = 19;
+			Assert.False(g.CanSpin());
+			Assert.False(g.CanSpin());
+			h.Run("wait 0.5");
+			Assert.Single(h.Server.Log, l => l.StartsWith("promotion/check_no_money_spin"));
+			g.free_spins = 1;
+			Assert.True(g.CanSpin());
+		}
+	}
+
+	// Records the events SlotGame's queue raises after the reels stop.
+	static List<ESlotEvent> Record(ESlotEvent[] events)
+	{
+		List<ESlotEvent> seen = new List<ESlotEvent>();
+		foreach (ESlotEvent e in events) { ESlotEvent x = e; EventAggregator.AddListener(x, m => seen.Add(x)); }
+		return seen;
+	}
+
+	[Fact]
+	public void QueueAfterStopShowsTheWinThenLoopsItsLinesAndAutoModeSpinsOn()
+	{
+		using (Harness h = Open(p => { p.Level = 5; p.Experience = 1000; }))
+		{
+			ESlotEvent[] events = { ESlotEvent.SlotEventAllReelsStop, ESlotEvent.SlotEventWin, ESlotEvent.SlotEventCanSpin, ESlotEvent.SlotEventShowLines,
+				ESlotEvent.SlotEventUnlockButtons, ESlotEvent.QueueEventStartLoop, ESlotEvent.SlotEventShowWinCombination, ESlotEvent.SlotEventTrySpin, ESlotEvent.SlotEventSpin };
+			List<ESlotEvent> seen = Record(events);
+			Force(h, 1, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnButtonClick", "wait 8");
+			Assert.Equal(events.Take(7).Concat(new[] { ESlotEvent.SlotEventShowWinCombination }), seen.Skip(1).Take(8));
+			seen.Clear();
+			Force(h, 1, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnAutoClick", "wait 6");
+			// In auto mode the win is shown once, the buttons stay locked and the next spin follows.
+			Assert.Equal(new[] { ESlotEvent.SlotEventSpin, ESlotEvent.SlotEventAllReelsStop, ESlotEvent.SlotEventWin, ESlotEvent.SlotEventCanSpin, ESlotEvent.SlotEventShowLines, ESlotEvent.SlotEventTrySpin, ESlotEvent.SlotEventSpin }, seen.Take(7));
+		}
+	}
+}
