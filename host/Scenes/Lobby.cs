@@ -47,6 +47,9 @@ public static partial class GameHost
 		// Shop (tap LobbyScreen OnShopClick coins|gems|extra) and Facebook (tap FacebookManager Login).
 		LobbyButton(root, "ButtonShop", "BTN_SHOP", 560, 320);
 		LobbyButton(root, "ButtonFacebook", "BTN_FACEBOOK", 360, 320);
+		// Daily wheel (tap LobbyScreen OnWheelClick) and timed bonus (tap LobbyScreen OnBonusClick), with their timers.
+		LobbyButton(root, "ButtonWheel", "BTN_WHEEL", -360, 320);
+		LobbyButton(root, "ButtonBonus", "BTN_BONUS", -160, 320);
 		Engine.Create("BonusTimers", null, typeof(TimerBonus), typeof(TimerDailyBonus));
 	}
 
