@@ -1,10 +1,10 @@
+// Stand-in for NGUI's Localization (NGUI is not available here). The table is the CSV "KEY,English,Russian,..."
+// embedded in the game assembly as "Localization.csv" (src/Localization.csv). Setting language refreshes
+// every active UILocalize.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-// Stand-in for NGUI's Localization (NGUI is not available here). The table is the CSV "KEY,English,Russian,..."
-// embedded in the game assembly as "Localization.csv" (src/Localization.csv). Setting language refreshes
-// every active UILocalize.
 public static class Localization
 {
 	static string[] mLanguages;

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's NGUITools (NGUI is not available here).
 using UnityEngine;
 
-// Stand-in for NGUI's NGUITools (NGUI is not available here).
 public static class NGUITools
 {
 	/// <summary>Makes a new child object of parent (zero position, unit scale, parent's layer) carrying a T.</summary>

@@ -1,8 +1,8 @@
-using UnityEngine;
-
 // Stand-in for NGUI's SpringPanel (NGUI is not available here): while enabled it moves the panel's local
 // position toward target a spring step per frame, shifting the clip offset the opposite way, and disables
 // itself on arrival.
+using UnityEngine;
+
 [RequireComponent(typeof(UIPanel))]
 public class SpringPanel : MonoBehaviour
 {

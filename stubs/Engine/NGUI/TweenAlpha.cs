@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for NGUI's TweenAlpha (NGUI is not available here): tweens the alpha of the object's widget or
 // panel, else of its SpriteRenderer, else of the first widget or panel below it.
+using UnityEngine;
+
 public class TweenAlpha : UITweener
 {
 	public float from = 1f;

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's TweenPosition (NGUI is not available here): tweens transform.localPosition.
 using UnityEngine;
 
-// Stand-in for NGUI's TweenPosition (NGUI is not available here): tweens transform.localPosition.
 public class TweenPosition : UITweener
 {
 	public Vector3 from;

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's TweenScale (NGUI is not available here): tweens transform.localScale.
 using UnityEngine;
 
-// Stand-in for NGUI's TweenScale (NGUI is not available here): tweens transform.localScale.
 public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;

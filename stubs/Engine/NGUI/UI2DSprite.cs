@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UI2DSprite (NGUI is not available here): a widget showing a Unity Sprite.
 using UnityEngine;
 
-// Stand-in for NGUI's UI2DSprite (NGUI is not available here): a widget showing a Unity Sprite.
 public class UI2DSprite : UIBasicSprite
 {
 	[SerializeField] Sprite mSprite;

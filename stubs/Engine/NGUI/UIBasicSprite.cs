@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for NGUI's UIBasicSprite (NGUI is not available here): sprite type, border and fill. OnFill makes
 // one quad over the widget (cut by fillAmount when Filled), with the texture's UVs and the widget's colour.
+using UnityEngine;
+
 public abstract class UIBasicSprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }

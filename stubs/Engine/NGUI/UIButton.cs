@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for NGUI's UIButton (NGUI is not available here): isEnabled switches the button's collider
 // (or the component itself when it has none), so a disabled button takes no touches.
+using UnityEngine;
+
 public class UIButton : MonoBehaviour
 {
 	public bool isEnabled

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIGeometry (NGUI is not available here): the vertices a widget's OnFill produced.
 using UnityEngine;
 
-// Stand-in for NGUI's UIGeometry (NGUI is not available here): the vertices a widget's OnFill produced.
 public class UIGeometry
 {
 	public BetterList<Vector3> verts = new BetterList<Vector3>();

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UILabel (NGUI is not available here): holds the text and font settings; nothing is drawn.
 using UnityEngine;
 
-// Stand-in for NGUI's UILabel (NGUI is not available here): holds the text and font settings; nothing is drawn.
 public class UILabel : UIWidget
 {
 	[SerializeField] string mText = "";

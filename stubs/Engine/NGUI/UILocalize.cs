@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for NGUI's UILocalize (NGUI is not available here): shows Localization.Get(key) in the label on
 // the same object; with no key, the label's own text is the key.
+using UnityEngine;
+
 [RequireComponent(typeof(UILabel))]
 public class UILocalize : MonoBehaviour
 {

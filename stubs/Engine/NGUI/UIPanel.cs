@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIPanel (NGUI is not available here): depth, alpha and the clipping offset; nothing is drawn.
 using UnityEngine;
 
-// Stand-in for NGUI's UIPanel (NGUI is not available here): depth, alpha and the clipping offset; nothing is drawn.
 public class UIPanel : UIRect
 {
 	[SerializeField] float mAlpha = 1f;

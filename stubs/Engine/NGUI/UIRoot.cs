@@ -1,7 +1,7 @@
+// Stand-in for NGUI's UIRoot (NGUI is not available here): the top of a UI tree; Broadcast reaches every active root.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for NGUI's UIRoot (NGUI is not available here): the top of a UI tree; Broadcast reaches every active root.
 public class UIRoot : MonoBehaviour
 {
 	public static List<UIRoot> list = new List<UIRoot>();

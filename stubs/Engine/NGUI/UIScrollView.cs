@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UIScrollView (NGUI is not available here): scrolled content lives under its panel.
 using UnityEngine;
 
-// Stand-in for NGUI's UIScrollView (NGUI is not available here): scrolled content lives under its panel.
 [RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {

@@ -1,6 +1,6 @@
+// Stand-in for NGUI's UITexture (NGUI is not available here): a widget showing a whole Texture.
 using UnityEngine;
 
-// Stand-in for NGUI's UITexture (NGUI is not available here): a widget showing a whole Texture.
 public class UITexture : UIBasicSprite
 {
 	[SerializeField] Texture mTexture;

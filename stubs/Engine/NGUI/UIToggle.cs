@@ -1,8 +1,8 @@
+// Stand-in for NGUI's UIToggle (NGUI is not available here): an on/off state; toggles sharing a non-zero
+// group are exclusive. The state starts from startsActive at Start; a click flips it.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for NGUI's UIToggle (NGUI is not available here): an on/off state; toggles sharing a non-zero
-// group are exclusive. The state starts from startsActive at Start; a click flips it.
 public class UIToggle : MonoBehaviour
 {
 	public static List<UIToggle> list = new List<UIToggle>();

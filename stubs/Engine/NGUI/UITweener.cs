@@ -1,8 +1,8 @@
-using UnityEngine;
-
 // Stand-in for NGUI's UITweener (NGUI is not available here), with this project's onFinishAction. While
 // enabled, Update advances the tween by Time.deltaTime after the delay; a Once tween samples its end value,
 // disables itself and then calls onFinishAction (which Begin keeps; callers set or clear it).
+using UnityEngine;
+
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }

@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for NGUI's UIWidget (NGUI is not available here). Nothing is drawn: a widget that was marked
 // changed rebuilds its geometry through OnFill in LateUpdate (or when UpdateGeometry is called).
+using UnityEngine;
+
 public class UIWidget : UIRect
 {
 	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
