@@ -1,6 +1,7 @@
 // Starts the stand-in server in-process and the program as the host does, and drives it with the host's commands.
 using System;
 using System.IO;
+using System.Reflection;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
@@ -21,12 +22,12 @@ public sealed class Harness : IDisposable
 	}
 
 	/// <summary>Boots the program against the server (or the given URL) and runs the first frames.</summary>
-	public Harness Boot(string serverUrl = null, float seconds = 3)
+	public Harness Boot(string serverUrl = null)
 	{
-		GameServer.key = null;
+		ResetStatics();
 		Engine.LogWriter = log;
 		GameHost.Boot(serverUrl ?? Server.BaseUrl, DataDir);
-		Engine.Run(seconds);
+		Engine.Run(3);
 		return this;
 	}
 
@@ -41,6 +42,26 @@ public sealed class Harness : IDisposable
 	public string Show() { return GameHost.Show(); }
 
 	public string Log { get { return log.ToString(); } }
+
+	// Engine.Reset runs no OnDestroy and keeps statics: a boot starts as a fresh process does, with no static listeners,
+	// lists or objects of the last run, the SDK stand-ins unloaded and logged out, no key, the first random seed.
+	static void ResetStatics()
+	{
+		Type[] sdks = { typeof(AppLovin), typeof(OnePF.OpenIAB), typeof(Facebook.Unity.FB), typeof(Facebook.Unity.AccessToken) };
+		foreach (Type t in typeof(Game).Assembly.GetTypes())
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				Type ft = f.FieldType;
+				if (f.IsLiteral || t.Name.Contains("<") || t.ContainsGenericParameters || t.Namespace == "UnityEngine") continue;
+				if (!f.IsInitOnly && (typeof(Delegate).IsAssignableFrom(ft) || typeof(UnityEngine.Object).IsAssignableFrom(ft)
+					|| Array.IndexOf(sdks, t) >= 0 && ft != typeof(string) && ft != typeof(int)))
+					f.SetValue(null, ft.IsValueType ? Activator.CreateInstance(ft) : null);
+				else if (ft.Name == "List`1" || ft.Name == "HashSet`1")
+					ft.GetMethod("Clear").Invoke(f.GetValue(null), null);
+			}
+		GameServer.key = null;
+		UnityEngine.Random.InitState(0);
+	}
 
 	public void Dispose()
 	{

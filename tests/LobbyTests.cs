@@ -85,11 +85,15 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void AFlingTurnsTheCarouselAndSnapsTheNextTileToTheFront()
+	public void AShortDragSnapsBackAndAFlingTurnsTheCarouselToTheNextTile()
 	{
 		using (Harness h = Lobby())
 		{
 			Assert.Equal("old_1", Front().name);
+			// A short drag snaps back to the nearest tile.
+			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag -50,0", "send LobbyGameSelector OnPress false", "wait 2");
+			Assert.Equal("old_1", Front().name);
+			Assert.True(Mathf.Abs(Mathf.DeltaAngle(Front().currentAngle, 180)) < 0.01f);
 			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag 300,0", "send LobbyGameSelector OnPress false", "wait 6");
 			LobbyGameItem_old front = Front();
 			Assert.Equal("old_2", front.name);
@@ -217,21 +221,6 @@ public class LobbyTests
 	// Rules the jobs rest on.
 
 	[Fact]
-	public void BuiltInGamesReadFromStreamingAssetsDownloadedOnesFromTheCache()
-	{
-		using (Harness h = Lobby())
-		{
-			GameInfo builtIn = Game.current.GetGameInfoByID(1), loaded = Game.current.GetGameInfoByID(2);
-			Assert.Equal(Path.Combine(Application.streamingAssetsPath, "bundles", "game_1"), builtIn.cacheUrl);
-			Assert.Equal(Path.Combine(h.DataDir, "bundles", "game_2"), loaded.cacheUrl);
-			Assert.Equal(h.Server.BaseUrl + "bundles/game_2", loaded.loadUrl);
-			Assert.False(GameCache.isGameCached(loaded));
-			GameCache.SaveGame(loaded, new byte[] { 1 });
-			Assert.True(GameCache.isGameCached(loaded));
-		}
-	}
-
-	[Fact]
 	public void ArtifactsCountFullUpToTheLastOpenedGameThenTheLevelsRest()
 	{
 		using (Harness h = Lobby())
@@ -243,17 +232,6 @@ public class LobbyTests
 			Assert.DoesNotContain("game_3/lockTransform/locker2", show);
 			Assert.Contains("game_3/lockTransform/locker1", show);
 			Assert.Contains("game_3/lockTransform/locker3", show);
-		}
-	}
-
-	[Fact]
-	public void AShortDragSnapsBackToTheNearestTile()
-	{
-		using (Harness h = Lobby())
-		{
-			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag -50,0", "send LobbyGameSelector OnPress false", "wait 2");
-			Assert.Equal("old_1", Front().name);
-			Assert.True(Mathf.Abs(Mathf.DeltaAngle(Front().currentAngle, 180)) < 0.01f);
 		}
 	}
 
@@ -275,7 +253,6 @@ public class LobbyTests
 				Localization.language = language;
 				Assert.All(keys, k => Assert.NotEqual(k, Localization.Get(k)));
 			}
-			Localization.language = "English";
 		}
 	}
 

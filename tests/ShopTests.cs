@@ -23,6 +23,8 @@ public class ShopTests
 			Assert.Contains("costText: $1.99", shop);
 			string log = h.Run("tap BuyLineDialog#6 OnBuyClick", "wait 2");
 			Assert.Contains("purchase of money_2 not paid", log);
+			Assert.Contains("GA event: Google Analytics / Purchase / Start money_2", log);
+			Assert.Contains("GA event: Google Analytics / Purchase / Failed / -1005", log);
 			Assert.Contains("dialogs: BuyDialog", h.Show());
 			Assert.Equal(10000, P(h).Money1);
 			Assert.Equal(10000, Player.current.money1);
@@ -110,29 +112,21 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void FreeCoinsForVideo()
-	{
-		using (Harness h = new Harness().Boot())
-		{
-			h.Run("tap LobbyScreen OnShopClick coins", "wait 1.5");
-			Assert.True(Object.FindObjectOfType<BuyDialog>().button_free_coins.isEnabled);
-			h.Run("tap BuyDialog OnFreeCoinsClick", "wait 1");
-			Assert.Contains("rewardLabel: Thanks for watching! You get 250 coins.", h.Show());
-			Assert.True(P(h).Money1 > 10000 && P(h).RewardVideoLeft < 5);
-			Assert.Equal(P(h).Money1, Player.current.money1);
-			Assert.Equal(P(h).RewardVideoLeft, Game.current.gameSettings.ad_rewardvideo_left);
-		}
-	}
-
-	[Fact]
-	public void FreeCoinsButtonStaysOffWhenNoVideosLeft()
+	public void FreeCoinsForVideoUntilNoneAreLeft()
 	{
 		using (Harness h = new Harness().Boot())
 		{
 			h.Run("tap LobbyScreen OnShopClick coins", "wait 1.5");
 			BuyDialog shop = Object.FindObjectOfType<BuyDialog>();
+			Assert.True(shop.button_free_coins.isEnabled);
+			h.Run("tap BuyDialog OnFreeCoinsClick", "wait 1");
+			Assert.Contains("rewardLabel: Thanks for watching! You get 250 coins.", h.Show());
+			Assert.Equal((10250.0, 4), (P(h).Money1, P(h).RewardVideoLeft));
+			Assert.Equal(P(h).Money1, Player.current.money1);
+			Assert.Equal(P(h).RewardVideoLeft, Game.current.gameSettings.ad_rewardvideo_left);
 			for (int i = 0; i < 10 && shop.button_free_coins.isEnabled; i++)
-				h.Run("tap BuyDialog OnFreeCoinsClick", "tap EarnedVideoRewardDialog OnBackPress", "wait 1.5");
+				h.Run("tap EarnedVideoRewardDialog OnBackPress", "wait 1.5", "tap BuyDialog OnFreeCoinsClick");
+			h.Run("tap EarnedVideoRewardDialog OnBackPress", "wait 1.5");
 			Assert.Equal(0, P(h).RewardVideoLeft);
 			Assert.False(shop.button_free_coins.isEnabled);
 			int collects = h.Server.Log.Count;
@@ -166,9 +160,6 @@ public class ShopTests
 			Assert.Contains("GA event: Google Analytics / Auto Instrumentation / Game Launch", h.Log);
 			Assert.Contains("AppLovin: interstitial shown", h.Run("key escape", "wait 1"));
 			Assert.Contains("ConfirmExitGameDialog", h.Show());
-			string log = h.Run("tap LobbyScreen OnShopClick coins", "tap BuyLineDialog OnBuyClick", "wait 1");
-			Assert.Contains("GA event: Google Analytics / Purchase / Start money_100", log);
-			Assert.Contains("GA event: Google Analytics / Purchase / Failed / -1005", log);
 		}
 	}
 
@@ -191,19 +182,15 @@ public class ShopTests
 	[Fact]
 	public void LevelUpSharedOnFacebook()
 	{
-		try
+		using (Harness h = new Harness().Boot())
 		{
-			using (Harness h = new Harness().Boot())
-			{
-				h.Run("tap FacebookManager Login", "wait 1", "send LobbyGameItem OnClick", "wait 3");
-				P(h).Experience = 99;
-				h.Run("tap UISpinButton OnButtonClick", "wait 6");
-				Assert.Contains("LevelUpDialog(Clone)/locale: Share on Facebook", h.Show());
-				string log = h.Run("tap UIToggle Set true", "tap LevelUpDialog OnCollectClick", "wait 2");
-				Assert.Contains("FB share: I reached level 2 and won 500 coins!", log);
-				Assert.Contains("GA event: Google Analytics / Facebook / Share", log);
-			}
+			h.Run("tap FacebookManager Login", "wait 1", "send LobbyGameItem OnClick", "wait 3");
+			P(h).Experience = 99;
+			h.Run("tap UISpinButton OnButtonClick", "wait 6");
+			Assert.Contains("LevelUpDialog(Clone)/locale: Share on Facebook", h.Show());
+			string log = h.Run("tap UIToggle Set true", "tap LevelUpDialog OnCollectClick", "wait 2");
+			Assert.Contains("FB share: I reached level 2 and won 500 coins!", log);
+			Assert.Contains("GA event: Google Analytics / Facebook / Share", log);
 		}
-		finally { Facebook.Unity.FB.LogOut(); }
 	}
 }

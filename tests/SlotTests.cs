@@ -10,9 +10,9 @@ using Xunit;
 public class SlotTests
 {
 	// Boots, lets the test set the player on the server, and opens game 1 from its lobby tile.
-	static Harness Open(Action<PlayerData> setup = null, int seed = 1)
+	static Harness Open(Action<PlayerData> setup = null)
 	{
-		Harness h = new Harness(seed).Boot();
+		Harness h = new Harness().Boot();
 		PlayerData p = P(h);
 		p.Wild = p.Scatter = p.Bonus = 0;
 		if (setup != null) setup(p);
@@ -222,12 +222,8 @@ public class SlotTests
 	// Listeners in the lobby, counted before the slot and after leaving it.
 	static int Listeners()
 	{
-		var field = typeof(EventAggregator).GetField("listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-		var all = (Dictionary<ESlotEvent, Action<EventMessage>>)field.GetValue(EventAggregator.current);
-		return all.Values.Sum(a => a == null ? 0 : a.GetInvocationList().Length)
-			+ (Player.OnPlayerMoney1Changed == null ? 0 : Player.OnPlayerMoney1Changed.GetInvocationList().Length)
-			+ (Player.OnBoostChanged == null ? 0 : Player.OnBoostChanged.GetInvocationList().Length)
-			+ (SlotGame.OnBetChange == null ? 0 : SlotGame.OnBetChange.GetInvocationList().Length);
+		var all = (Dictionary<ESlotEvent, Action<EventMessage>>)typeof(EventAggregator).GetField("listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(EventAggregator.current);
+		return all.Values.Concat(new Delegate[] { Player.OnPlayerMoney1Changed, Player.OnBoostChanged, SlotGame.OnBetChange }).Sum(a => a == null ? 0 : a.GetInvocationList().Length);
 	}
 
 	[Fact]
