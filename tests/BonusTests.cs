@@ -67,6 +67,20 @@ public class BonusTests
 	}
 
 	[Fact]
+	public void BoxFreeSpinsPrizeStartsTheFreeSpins()
+	{
+		using (Harness h = Start("fs_boxes"))
+		{
+			h.Run("tap DialogBoxGame OnBoxSelect box1", "wait 6", "tap DialogBoxGame OnCollectClick", "wait 2");
+			int spins = P(h).Game(1).FreeSpins;
+			Assert.True(spins > 0);
+			Assert.Contains("FREE SPINS " + spins, h.Show());
+			h.Run("wait 8");
+			Assert.True(P(h).Game(1).FreeSpins < spins);
+		}
+	}
+
+	[Fact]
 	public void BoxPrizeTakesItsKindAndFreeSpinsWin()
 	{
 		string[] keys = { "money1", "money2", "bonus", "wild", "scatter", "free_spins" };
