@@ -40,7 +40,8 @@ public class ShopTests
 		{
 			h.Run("tap LobbyScreen OnShopClick gems", "wait 1");
 			Assert.Contains("headerText: BUY GEMS", h.Show());
-			OpenIAB.TestPaysNextPurchase("gems_3");
+			OpenIAB.TestPaysNextPurchase("gems_3", "receipt-gems");
+			h.Server.PaidReceipts.Add("receipt-gems");
 			h.Run("tap BuyLineDialog#5 OnBuyClick", "wait 2");
 			Assert.Equal(63, P(h).Money2);
 			Assert.Equal(63, Player.current.money2);
@@ -94,19 +95,21 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void KeptPurchaseIsCreditedOnNextStartOnlyOnce()
+	public void KeptPurchaseIsCreditedOnNextStartOnlyOnceAndAnUnpaidOneNever()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "slots-test-purchase-" + System.Guid.NewGuid().ToString("N"));
 		using (Harness h = new Harness(dataDir: dir).Boot())
 		{
 			OldPurchases.AddPurchase(Purchase.CreateForIOS("money_5", "receipt-1"));
 			OldPurchases.AddPurchase(Purchase.CreateForIOS("money_5", "receipt-1"));
+			OldPurchases.AddPurchase(Purchase.CreateForIOS("money_100", "not-paid"));
+			h.Server.PaidReceipts.Add("receipt-1");
 			using (Harness again = new Harness(dataDir: dir))
 			{
 				again.Boot(h.Server.BaseUrl);
-				Assert.Equal(2, h.Server.Log.Count(l => l.StartsWith("payments/verify")));
+				Assert.Equal(3, h.Server.Log.Count(l => l.StartsWith("payments/verify")));
 				Assert.Equal(35000, P(h).Money1);
-				Assert.Empty(OldPurchases.GetPurchses());
+				Assert.Equal("money_100", OldPurchases.GetPurchses().Single().Sku);
 			}
 		}
 	}

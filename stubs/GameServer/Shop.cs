@@ -21,6 +21,8 @@ namespace GameServerStandIn
         };
         // Receipts already credited; Facebook ids -> player key and name.
         readonly HashSet<string> receipts = new HashSet<string>();
+        /// <summary>Receipts the store has paid. No store takes money here: only a test's own call fills it.</summary>
+        public readonly HashSet<string> PaidReceipts = new HashSet<string>();
         readonly Dictionary<string, string[]> fbUsers = new Dictionary<string, string[]>();
 
         void RegisterShop()
@@ -58,14 +60,14 @@ namespace GameServerStandIn
                 int n = adCounter++ % 2 + 1;
                 return J("ad", J("banner_url", BaseUrl + "images/house_ad_" + n + ".png", "url", BaseUrl + "promo/" + n));
             };
-            // A paid store purchase: each receipt credits its pack once; a receipt sent again answers without crediting.
+            // A paid store purchase: each receipt the store paid credits its pack once; a receipt sent again answers without crediting.
             routes["payments/verify"] = r =>
             {
                 PlayerData p = r.P;
                 string sku = r.Str("sku"), receipt = r.Str("receipt");
                 string pack = Array.Find(Packs, x => x.Split(' ')[0] == sku);
                 if (pack == null) throw new Fail("unknown sku");
-                if (receipt.Length == 0) throw new Fail("no receipt");
+                if (!PaidReceipts.Contains(receipt)) throw new Fail("receipt not paid");
                 int n = 0;
                 if (receipts.Add(receipt))
                 {

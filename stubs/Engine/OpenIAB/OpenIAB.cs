@@ -52,10 +52,10 @@ namespace OnePF
         static bool ready;
         static readonly Dictionary<string, string> storeSkus = new Dictionary<string, string>();
         static readonly List<Purchase> owned = new List<Purchase>();
-        static readonly List<string> paidByTest = new List<string>();
+        static readonly Dictionary<string, string> paidByTest = new Dictionary<string, string>();
 
-        /// <summary>For tests only: the next purchase of this sku is paid. No start, setting or host command calls it.</summary>
-        public static void TestPaysNextPurchase(string sku) { paidByTest.Add(sku); }
+        /// <summary>For tests only: the next purchase of this sku is paid, with this receipt. No start, setting or host command calls it.</summary>
+        public static void TestPaysNextPurchase(string sku, string receipt) { paidByTest[sku] = receipt; }
 
         public static void init(Options options)
         {
@@ -76,13 +76,14 @@ namespace OnePF
         public static void purchaseProduct(string sku, string developerPayload = "")
         {
             if (!ready) { OpenIABEventManager.PurchaseFailed(-1, "Billing is not initialized"); return; }
-            if (!paidByTest.Remove(sku))
+            string receipt;
+            if (!paidByTest.Remove(sku, out receipt))
             {
                 Debug.Log("OpenIAB: purchase of " + sku + " not paid");
                 OpenIABEventManager.PurchaseFailed(USER_CANCELLED, "User cancelled: the purchase of " + sku + " was not paid");
                 return;
             }
-            var purchase = Purchase.Create(sku, developerPayload, "stand-in");
+            var purchase = Purchase.Create(sku, developerPayload, "stand-in", receipt);
             owned.Add(purchase);
             Debug.Log("OpenIAB: " + purchase);
             OpenIABEventManager.Purchased(purchase);

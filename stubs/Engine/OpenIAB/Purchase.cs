@@ -21,10 +21,10 @@ namespace OnePF
             return new Purchase { ItemType = "inapp", Sku = sku, Receipt = receipt, Signature = receipt, AppstoreName = "appstore" };
         }
 
-        internal static Purchase Create(string sku, string payload, string store)
+        internal static Purchase Create(string sku, string payload, string store, string receipt)
         {
             string id = Guid.NewGuid().ToString("N");
-            return new Purchase { ItemType = "inapp", OrderId = id, Sku = sku, DeveloperPayload = payload, Token = id, Signature = id, Receipt = id, AppstoreName = store, PurchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+            return new Purchase { ItemType = "inapp", OrderId = id, Sku = sku, DeveloperPayload = payload, Token = id, Signature = receipt, Receipt = receipt, AppstoreName = store, PurchaseTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
         }
 
         public override string ToString() { return "Purchase sku=" + Sku + " order=" + OrderId; }
