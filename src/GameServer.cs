@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -57,7 +58,7 @@ public class GameServer : MonoBehaviour
 		WWWForm form = new WWWForm();
 		if (rd.parameters != null)
 			foreach (KeyValuePair<string, object> p in rd.parameters)
-				form.AddField(p.Key, p.Value is Array ? string.Join(",", (IEnumerable<object>)ToObjects((Array)p.Value)) : Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture));
+				form.AddField(p.Key, p.Value is Array ? string.Join(",", ((Array)p.Value).Cast<object>()) : Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture));
 		if (!string.IsNullOrEmpty(key))
 			form.AddField("key", key);
 
@@ -76,13 +77,6 @@ public class GameServer : MonoBehaviour
 		}
 		if (rd.callback != null)
 			rd.callback(rd);
-	}
-
-	static List<object> ToObjects(Array a)
-	{
-		List<object> list = new List<object>();
-		foreach (object o in a) list.Add(o);
-		return list;
 	}
 
 	public void OnRetry(RequestData request)
