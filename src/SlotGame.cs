@@ -732,7 +732,8 @@ public class SlotGame : MonoBehaviour
 		}
 
 		//add bottom regular command
-		if (currentSpinResult.commands.Count == 0) {
+		bool hasCommands = currentSpinResult.commands.Count > 0;
+		if (!hasCommands) {
 			EventAggregator.AddEventToQueue(ESlotEvent.SlotEventCanSpin, null, 0.1f);		
 		}
 
@@ -769,7 +770,7 @@ public class SlotGame : MonoBehaviour
 
 		EventAggregator.AddEventToQueue(ESlotEvent.SlotEventUnlockButtons, null, 0.1f);
 
-		if (currentSpinResult.commands.Count > 0) {
+		if (hasCommands) {
 			EventAggregator.AddEventToQueue (ESlotEvent.SlotEventCanSpin, null, 0.1f);
 		}
 

@@ -203,6 +203,8 @@ public class SlotTests
 			Assert.Contains("multiplierLabel: x2", show);
 			Assert.Contains("money1Label: " + P(h).Money1, show);
 			Assert.Contains("winLabel: WIN " + (P(h).Money1 - 9980), show);
+			h.Run("wait 3", "tap UISpinButton OnButtonClick", "wait 6");
+			Assert.Equal(2, Spins(h));
 		}
 	}
 
