@@ -71,8 +71,9 @@ public class FacebookManager : MonoBehaviour
 			return;
 		fb_player_name = new JSON(result.RawResult).ToString("name");
 
-		// The device's own key comes back on logout.
-		PlayerPrefs.SetString("OLD_AUTH_KEY", PlayerPrefs.GetString("AUTH_KEY"));
+		// The device's own key, saved at the first login only, comes back on logout.
+		if (!PlayerPrefs.HasKey("OLD_AUTH_KEY"))
+			PlayerPrefs.SetString("OLD_AUTH_KEY", PlayerPrefs.GetString("AUTH_KEY"));
 		Dictionary<string, object> p = new Dictionary<string, object>();
 		p.Add("fb_id", AccessToken.CurrentAccessToken.UserId);
 		p.Add("fb_token", AccessToken.CurrentAccessToken.TokenString);

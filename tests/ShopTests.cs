@@ -183,6 +183,23 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void FacebookLoginTwiceThenLogoutReturnsToDevicesOwnPlayer()
+	{
+		using (Harness other = new Harness().Boot())
+		{
+			other.Run("tap FacebookManager Login", "wait 1");
+			P(other).Money1 = 500;
+			using (Harness h = new Harness(startServer: false).Boot(other.Server.BaseUrl))
+			{
+				h.Run("tap FacebookManager Login", "wait 1", "tap FacebookManager Login", "wait 1");
+				Assert.Equal(500, Player.current.money1);
+				h.Run("tap LobbyScreen OnMenuClick", "wait 1", "tap MenuDialog OnLogoutClick", "wait 2");
+				Assert.Equal(10000, Player.current.money1);
+			}
+		}
+	}
+
+	[Fact]
 	public void LevelUpSharedOnFacebook()
 	{
 		using (Harness h = new Harness().Boot())
