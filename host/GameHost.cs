@@ -19,6 +19,7 @@ public static partial class GameHost
 	{
 		Engine.Reset();
 		ServerUrl = serverUrl.EndsWith("/") ? serverUrl : serverUrl + "/";
+		Facebook.Unity.FB.StandInPictureUrl = ServerUrl + "images/fb_{0}.png";
 		Directory.CreateDirectory(dataDir);
 		Application.persistentDataPath = dataDir;
 		Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");

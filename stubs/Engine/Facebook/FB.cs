@@ -1,6 +1,8 @@
 // Stand-in for the Facebook Unity SDK's FB, AccessToken and result types (the SDK is not available here).
-// One local stand-in user signs in when the code asks to log in; FB.API answers Graph queries for that user.
+// One local stand-in user signs in when the code asks to log in; FB.API answers Graph queries for that user on a
+// following frame, as the SDK's answers arrive on its own game object.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -25,6 +27,8 @@ namespace Facebook.Unity
         public string PostId { get; set; }
     }
 
+    class FBAnswers : MonoBehaviour { }
+
     public class AccessToken
     {
         public static AccessToken CurrentAccessToken { get; internal set; }
@@ -47,8 +51,9 @@ namespace Facebook.Unity
         /// <summary>The stand-in user's id and name (environment FB_USER_ID / FB_USER_NAME, or set here).</summary>
         public static string StandInUserId = Environment.GetEnvironmentVariable("FB_USER_ID") ?? "1000";
         public static string StandInUserName = Environment.GetEnvironmentVariable("FB_USER_NAME") ?? "Local Player";
-        /// <summary>Where a "picture?redirect=false" query says the picture is ({0} = user id); a local path.</summary>
-        public static string StandInPictureUrl = "fb_pictures/{0}.jpg";
+        /// <summary>Where a "picture?redirect=false" query says the picture is ({0} = user id); the host points it at the stand-in server.</summary>
+        public static string StandInPictureUrl;
+        static FBAnswers s_Answers;
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
@@ -106,14 +111,12 @@ namespace Facebook.Unity
                 result.Error = "An active access token must be used to query information about the current user.";
             else if (seg.Length == 2 && seg[1] == "picture")
             {
+                result.Texture = new Texture2D(50, 50);
+                result.Texture.name = id + ".jpg";
                 if (args.ContainsKey("redirect") && args["redirect"] == "false")
                     result.RawResult = JsonSerializer.Serialize(new { data = new { url = string.Format(StandInPictureUrl, id), is_silhouette = true } });
                 else
-                {
-                    result.Texture = new Texture2D(50, 50);
-                    result.Texture.name = id + ".jpg";
                     result.RawResult = string.Empty;
-                }
             }
             else if (seg.Length == 1 && method == HttpMethod.GET && id == me)
             {
@@ -132,7 +135,20 @@ namespace Facebook.Unity
             else
                 result.RawResult = "{\"success\":true}";
 
-            if (callback != null) callback(result);
+            if (callback == null) return;
+            if (!s_Answers)
+            {
+                GameObject go = new GameObject("FBAnswers");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                s_Answers = go.AddComponent<FBAnswers>();
+            }
+            s_Answers.StartCoroutine(Answer(() => callback(result)));
+        }
+
+        static IEnumerator Answer(Action answer)
+        {
+            yield return null;
+            answer();
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
