@@ -34,14 +34,12 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken { get; internal set; }
         public string TokenString { get; private set; }
         public string UserId { get; private set; }
-        public DateTime ExpirationTime { get; private set; }
         public IEnumerable<string> Permissions { get; private set; }
 
         internal AccessToken(string userId, IEnumerable<string> permissions)
         {
             UserId = userId;
             TokenString = Guid.NewGuid().ToString("N");
-            ExpirationTime = DateTime.UtcNow.AddDays(60);
             Permissions = permissions.Distinct().ToList();
         }
     }
@@ -67,7 +65,6 @@ namespace Facebook.Unity
         public static void ActivateApp() { Debug.Log("FB: app activated"); }
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) { LogIn(permissions, callback); }
-        public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) { LogIn(permissions, callback); }
 
         static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
@@ -130,10 +127,6 @@ namespace Facebook.Unity
                 }
                 result.RawResult = JsonSerializer.Serialize(user);
             }
-            else if (method == HttpMethod.GET)
-                result.RawResult = seg.Length == 1 ? JsonSerializer.Serialize(new { id = id }) : "{\"data\":[]}";
-            else
-                result.RawResult = "{\"success\":true}";
 
             if (callback == null) return;
             if (!s_Answers)
