@@ -16,9 +16,9 @@ public sealed class Harness : IDisposable
 
 	public Harness(int seed = 1, string dataDir = null, bool startServer = true)
 	{
-		Server = new Server(seed);
-		if (startServer) Server.Start(0);
 		DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "slots-test-" + Guid.NewGuid().ToString("N"));
+		Server = new Server(seed, Path.Combine(Directory.CreateDirectory(DataDir).FullName, "players.json"));
+		if (startServer) Server.Start(0);
 	}
 
 	/// <summary>Boots the program against the server (or the given URL) and runs the first frames.</summary>

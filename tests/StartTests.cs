@@ -1,7 +1,8 @@
-// The start: first launch registers and reaches the lobby; a second launch logs in with the saved key;
-// a launch with the server down shows the error dialog and a retry completes the login.
+// The start: first launch registers and reaches the lobby; a second launch logs in with the saved key and finds
+// the player it left; a launch with the server down shows the error dialog and a retry completes the login.
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StartTests
@@ -30,6 +31,24 @@ public class StartTests
 				Assert.Contains("scene: lobby", again.Show());
 				Assert.DoesNotContain(h.Server.Log, l => l.StartsWith("users/new") && h.Server.Log.IndexOf(l) > 1);
 				Assert.Equal("users/login key=" + key, h.Server.Log.Last(l => l.StartsWith("users/login")));
+			}
+		}
+	}
+
+	[Fact]
+	public void LaterLaunchFindsThePlayerItLeft()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "slots-test-keep-" + System.Guid.NewGuid().ToString("N"));
+		using (Harness h = new Harness(dataDir: dir).Boot())
+		{
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap UISpinButton OnButtonClick", "wait 6");
+			System.Func<string, string[]> player = show => show.Split('\n').Where(l => Regex.IsMatch(l, "GamePanel/(money|level|experience|\\w+Container)")).ToArray();
+			string[] hud = player(h.Show());
+			Assert.Contains("  UI Root/GamePanel/money1Label: 9995", hud);
+			using (Harness again = new Harness(dataDir: dir).Boot())
+			{
+				again.Run("tap LobbyGameItem#0 OnClick", "wait 3");
+				Assert.Equal(hud, player(again.Show()));
 			}
 		}
 	}

@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -54,13 +55,19 @@ namespace GameServerStandIn
 
         readonly Dictionary<string, Func<Req, Dictionary<string, object>>> routes = new Dictionary<string, Func<Req, Dictionary<string, object>>>();
         readonly Random keys;
+        /// <summary>The players' file (setting --data / GAME_DATA_DIR: players.json there), so a later run finds them; null keeps them in memory.</summary>
+        readonly string playersFile;
+        static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
         HttpListener listener;
         Thread thread;
 
-        public Server(int seed)
+        public Server(int seed, string file = null)
         {
             Seed = seed;
             keys = new Random(seed);
+            playersFile = file;
+            if (File.Exists(file)) Players = JsonSerializer.Deserialize<Dictionary<string, PlayerData>>(File.ReadAllText(file), Fields);
+            foreach (PlayerData p in Players.Values) p.Rng = new Random(Seed * 7919 + p.Id);
             RegisterUsers();
             RegisterGames();
             RegisterBonus();
@@ -109,7 +116,11 @@ namespace GameServerStandIn
                 int status = 200;
                 string type = "application/json";
                 byte[] body;
-                lock (this) body = Handle(ctx.Request, ref status, ref type);
+                lock (this)
+                {
+                    body = Handle(ctx.Request, ref status, ref type);
+                    if (playersFile != null) File.WriteAllText(playersFile, JsonSerializer.Serialize(Players, Fields));
+                }
                 ctx.Response.StatusCode = status;
                 ctx.Response.ContentType = type;
                 ctx.Response.ContentLength64 = body.Length;
@@ -230,13 +241,16 @@ namespace GameServerStandIn
             string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "8088";
             string seed = Environment.GetEnvironmentVariable("GAME_SERVER_SEED") ?? "1";
             string money1 = Environment.GetEnvironmentVariable("GAME_SERVER_MONEY1") ?? "10000";
+            string data = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--port") port = args[i + 1];
                 if (args[i] == "--seed") seed = args[i + 1];
                 if (args[i] == "--money1") money1 = args[i + 1];
+                if (args[i] == "--data") data = args[i + 1];
             }
-            Server s = new Server(int.Parse(seed)) { Echo = true, StartMoney1 = double.Parse(money1, CultureInfo.InvariantCulture) };
+            if (data != null) Directory.CreateDirectory(data);
+            Server s = new Server(int.Parse(seed), data == null ? null : Path.Combine(data, "players.json")) { Echo = true, StartMoney1 = double.Parse(money1, CultureInfo.InvariantCulture) };
             s.Start(int.Parse(port));
             Console.WriteLine("game server stand-in on " + s.BaseUrl + " seed " + seed);
             ManualResetEvent quit = new ManualResetEvent(false);
@@ -266,7 +280,7 @@ namespace GameServerStandIn
         /// <summary>Set by a test: bonus game started by 3 bonus symbols (boxes, money_boxes, fs_boxes, match3, coins).</summary>
         public string ForceBonusGame;
         public Dictionary<int, GameState> Games = new Dictionary<int, GameState>();
-        public Random Rng;
+        [JsonIgnore] public Random Rng;
 
         public GameState Game(int id)
         {
@@ -285,6 +299,6 @@ namespace GameServerStandIn
         public string Mode = "normal";
         public int[] Stops;
         /// <summary>Options of the bonus game waiting for games/bonus_choice (null when none).</summary>
-        public Dictionary<string, object> PendingBonus;
+        [JsonIgnore] public Dictionary<string, object> PendingBonus;
     }
 }
