@@ -51,6 +51,9 @@ namespace UnityEngine
 		/// <summary>Runs one frame: time, Start, Update, coroutines, LateUpdate, physics, end of frame, destroys, scene load.</summary>
 		public static void Frame()
 		{
+			// What a host command (tap, send) destroyed between frames is gone before this frame's scripts and coroutines run,
+			// as on a device, where the touch is handled inside a frame and its destroys are done at that frame's end.
+			DestroyDue();
 			float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
 			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
@@ -69,6 +72,13 @@ namespace UnityEngine
 			foreach (Component c in LiveComponents()) if (c.m_Live && c.m_Started) Invoke(c, "LateUpdate", null, false, false);
 			Physics2D.Step(Time.deltaTime);
 			Coroutines.Step(true);
+			DestroyDue();
+			if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadSceneNow(s); }
+			objects.RemoveAll(o => o.m_Destroyed);
+		}
+
+		static void DestroyDue()
+		{
 			for (int pass = 0; pass < 10; pass++)
 			{
 				List<KeyValuePair<Object, double>> due = s_Destroy.Where(p => p.Value <= s_Time + 1e-6).ToList();
@@ -76,8 +86,6 @@ namespace UnityEngine
 				s_Destroy.RemoveAll(p => p.Value <= s_Time + 1e-6);
 				foreach (KeyValuePair<Object, double> p in due) DestroyNow(p.Key);
 			}
-			if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadSceneNow(s); }
-			objects.RemoveAll(o => o.m_Destroyed);
 		}
 
 		/// <summary>Runs as many frames as the given seconds last at the target frame rate.</summary>
