@@ -17,6 +17,9 @@ public class GameServer : MonoBehaviour
 	/// </summary>
 	public string domain;
 
+	// Requests that failed since the last retry: one ErrorDialog stands for all of them, and Retry sends them all again.
+	List<RequestData> failed = new List<RequestData>();
+
 	void Awake()
 	{
 		current = this;
@@ -72,6 +75,7 @@ public class GameServer : MonoBehaviour
 			Debug.LogWarning("Request " + rd.url + " failed: " + (rd.www.error ?? rd.www.text));
 			Dictionary<string, object> parameters = new Dictionary<string, object>();
 			parameters.Add("request", rd);
+			failed.Add(rd);
 			DialogManager.ShowDialog(EDialogType.ErrorDialog, parameters);
 			yield break;
 		}
@@ -81,6 +85,9 @@ public class GameServer : MonoBehaviour
 
 	public void OnRetry(RequestData request)
 	{
-		Request(request.url, request.method, request.parameters, request.callback);
+		List<RequestData> all = failed;
+		failed = new List<RequestData>();
+		foreach (RequestData rd in all)
+			Request(rd.url, rd.method, rd.parameters, rd.callback);
 	}
 }

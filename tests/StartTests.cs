@@ -1,5 +1,6 @@
 // The start: first launch registers and reaches the lobby; a second launch logs in with the saved key and finds
-// the player it left; a launch with the server down shows the error dialog and a retry completes the login.
+// the player it left; a launch with the server down shows the error dialog and a retry completes the login; a retry
+// while still down opens the dialog again, and a retry sends again every request that failed.
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -69,6 +70,23 @@ public class StartTests
 				h.Run("tap ErrorDialog OnRetryClick", "wait 3");
 				Assert.Contains("scene: lobby", h.Show());
 			}
+		}
+	}
+
+	[Fact]
+	public void RetryReopensTheDialogWhileDownThenResendsEveryFailedRequest()
+	{
+		using (Harness h = new Harness().Boot())
+		{
+			int port = h.Server.Port;
+			h.Server.Stop();
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3");
+			Assert.Contains("dialogs: ErrorDialog", h.Show());
+			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
+			Assert.Contains("dialogs: ErrorDialog", h.Show());
+			h.Server.Start(port);
+			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
+			Assert.Contains("linesLabel: 20", h.Show());
 		}
 	}
 }
