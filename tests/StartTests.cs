@@ -1,7 +1,9 @@
-// The start: first launch registers and reaches the lobby; a second launch logs in with the saved key;
-// a launch with the server down shows the error dialog and a retry completes the login.
+// The start: first launch registers and reaches the lobby; a second launch logs in with the saved key and finds
+// the player it left; a launch with the server down shows the error dialog and a retry completes the login; a retry
+// while still down opens the dialog again, and a retry sends again every request that failed.
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StartTests
@@ -35,6 +37,24 @@ public class StartTests
 	}
 
 	[Fact]
+	public void LaterLaunchFindsThePlayerItLeft()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "slots-test-keep-" + System.Guid.NewGuid().ToString("N"));
+		using (Harness h = new Harness(dataDir: dir).Boot())
+		{
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap UISpinButton OnButtonClick", "wait 6");
+			System.Func<string, string[]> player = show => show.Split('\n').Where(l => Regex.IsMatch(l, "GamePanel/(money|level|experience|\\w+Container)")).ToArray();
+			string[] hud = player(h.Show());
+			Assert.Contains("  UI Root/GamePanel/money1Label: 9995", hud);
+			using (Harness again = new Harness(dataDir: dir).Boot())
+			{
+				again.Run("tap LobbyGameItem#0 OnClick", "wait 3");
+				Assert.Equal(hud, player(again.Show()));
+			}
+		}
+	}
+
+	[Fact]
 	public void ServerDownShowsErrorAndRetryLogsIn()
 	{
 		using (Harness h = new Harness(startServer: false))
@@ -50,6 +70,23 @@ public class StartTests
 				h.Run("tap ErrorDialog OnRetryClick", "wait 3");
 				Assert.Contains("scene: lobby", h.Show());
 			}
+		}
+	}
+
+	[Fact]
+	public void RetryReopensTheDialogWhileDownThenResendsEveryFailedRequest()
+	{
+		using (Harness h = new Harness().Boot())
+		{
+			int port = h.Server.Port;
+			h.Server.Stop();
+			h.Run("tap LobbyGameItem#0 OnClick", "wait 3");
+			Assert.Contains("dialogs: ErrorDialog", h.Show());
+			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
+			Assert.Contains("dialogs: ErrorDialog", h.Show());
+			h.Server.Start(port);
+			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
+			Assert.Contains("linesLabel: 20", h.Show());
 		}
 	}
 }
