@@ -220,7 +220,7 @@ namespace GameServerStandIn
 
         PlayerData NewPlayer(string key)
         {
-            if (string.IsNullOrEmpty(key)) key = Hex(16);
+            while (string.IsNullOrEmpty(key) || Players.ContainsKey(key)) key = Hex(16);
             PlayerData p = new PlayerData { Key = key, Secret = Hex(16), Id = Players.Count + 1, Money1 = StartMoney1 };
             p.Rng = new Random(Seed * 7919 + p.Id);
             p.DailyAt = p.BonusAt = DateTime.UtcNow;
