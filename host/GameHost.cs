@@ -73,6 +73,9 @@ public static partial class GameHost
 		if (m == null) throw new Exception("no method " + w[2]);
 		ParameterInfo[] ps = m.GetParameters();
 		object[] values = ps.Length == 0 ? null : new[] { Convert(arg, ps[0].ParameterType, c) };
+		// A disabled button takes no touch on a device: neither the tapped object's nor the child named in the argument.
+		foreach (GameObject g in new[] { c.gameObject, values == null ? null : values[0] as GameObject })
+			if (g != null && g.GetComponents<UIButton>().Any(b => !b.isEnabled)) throw new Exception("tap refused: " + g.name + "'s button is disabled");
 		m.Invoke(m.IsStatic ? null : c, values);
 	}
 

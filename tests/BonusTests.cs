@@ -67,6 +67,17 @@ public class BonusTests
 	}
 
 	[Fact]
+	public void OpenedBoxTakesNoSecondTap()
+	{
+		using (Harness h = Start("boxes"))
+		{
+			h.Run("tap DialogBoxGame OnBoxSelect box1");
+			Assert.Contains("tap refused: box1's button is disabled", h.Run("tap DialogBoxGame OnBoxSelect box1", "wait 6"));
+			Assert.Equal(6, h.Show().Split('\n').Count(l => l.Contains("/prize(Clone)/count: ")));
+		}
+	}
+
+	[Fact]
 	public void BoxFreeSpinsPrizeStartsTheFreeSpins()
 	{
 		using (Harness h = Start("fs_boxes"))

@@ -69,7 +69,7 @@ public static partial class GameHost
 		return l;
 	}
 
-	// A button with its caption; its EventDelegate is what `tap` calls.
+	// A button with its caption. It carries no EventDelegate: `tap` calls by name the handler that one would call.
 	static UIButton LobbyButton(Transform parent, string name, string key, float x, float y)
 	{
 		UIButton b = LobbyPart<UIButton>(parent, name, x, y);
