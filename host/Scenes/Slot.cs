@@ -14,15 +14,16 @@ public static partial class GameHost
 		LinesTexturesCache lineSprites = Engine.Create<LinesTexturesCache>("LinesTexturesCache");
 		for (int i = 1; i <= 20; i++) lineSprites.cache.Add(new Sprite { name = "line_" + i });
 		Transform root = Engine.Create<UIRoot>("UI Root").transform;
-		Engine.Create<ScreenSlot>("ScreenSlot", root);
+		// The slot's controls, hidden by the bonus games; what runs under them (SlotGame, the reels, DialogManager) stays outside.
+		Transform controls = Engine.Create<ScreenSlot>("ScreenSlot", root).currentRoot.transform;
 		Engine.Create<SlotLineController>("SlotLineController", root).jsonText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "paylines.json"));
 		SlotGame game = Engine.Create<SlotGame>("SlotGame", root);
 		// Set at run time from the machine's bundle, not saved with the scene.
 		UnityEngine.Object.DestroyImmediate(game.resourcesPack.gameObject);
 		game.resourcesPack = null;
-		Engine.Create<UISpinButton>("UISpinButton", root).transform.localPosition = new Vector3(560, -420, 0);
+		Engine.Create<UISpinButton>("UISpinButton", controls).transform.localPosition = new Vector3(560, -420, 0);
 
-		GamePanelController hud = Engine.Create<GamePanelController>("GamePanel", root);
+		GamePanelController hud = Engine.Create<GamePanelController>("GamePanel", controls);
 		ExtraContainer[] extras = { hud.wildContainer, hud.scatterContainer, hud.bonusContainer };
 		ESymbolType[] kinds = { ESymbolType.wild, ESymbolType.scatter, ESymbolType.bonus };
 		for (int i = 0; i < extras.Length; i++)
@@ -32,7 +33,7 @@ public static partial class GameHost
 			for (int n = 1; n <= 3; n++) extras[i].flashSpriteList.Add(new Sprite { name = "flash_" + n });
 		}
 
-		Transform group = Engine.Create<GamePanelGroup>("GamePanelGroup", root).transform;
+		Transform group = Engine.Create<GamePanelGroup>("GamePanelGroup", controls).transform;
 		BoostPanelController boost = Engine.Create<BoostPanelController>("BoostPanel", group);
 		SlotLabel(boost.content.transform, "title", "BOOSTS", 0, 200);
 		for (int i = 0; i < 3; i++)
