@@ -1,5 +1,5 @@
-// Prefabs of the Slot area: the machine bundles' prefabs (game_<id>, placeholder art) and the slot's paytable and
-// congratulations dialogs. Positions are in NGUI pixels.
+// Prefabs of the Slot area: the machine bundles' prefabs (game_<id>, placeholder art), the games' icons
+// (gameicons/map_<id>) and the slot's paytable and congratulations dialogs. Positions are in NGUI pixels.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -16,6 +16,7 @@ public static partial class GameHost
 		{
 			int game = id;
 			Engine.RegisterPrefab("game_" + game, () => BuildMachine(game));
+			Engine.RegisterAsset("gameicons/map_" + game, typeof(Sprite));
 		}
 		Engine.RegisterPrefab("Dialogs/" + EDialogType.PaytableDialog, BuildPayTable);
 		Engine.RegisterPrefab("Dialogs/" + EDialogType.CongratulationsDialog, BuildCongratulations);

@@ -127,6 +127,9 @@ namespace UnityEngine
 		/// <summary>Registers a prefab for Resources.Load and asset bundles; built on first load, outside the scene.</summary>
 		public static void RegisterPrefab(string name, Func<GameObject> build) { s_PrefabBuilders[name] = build; s_Prefabs.Remove(name); }
 
+		/// <summary>Registers an asset of the type under a Resources path (a blank placeholder), for Resources.LoadAll of its folder.</summary>
+		public static void RegisterAsset(string path, Type type) { Resources.s_Assets.Add(new KeyValuePair<string, Type>(path, type)); }
+
 		/// <summary>Presses a key: Input.GetKeyUp/GetKeyDown/GetKey report it during the next frame.</summary>
 		public static void PressKey(KeyCode key) { Input.Press(key); }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources and AssetBundle (Unity engine is not available here). GameObjects are the
-// prefabs registered with Engine.RegisterPrefab; other assets are blank placeholders.
+// prefabs registered with Engine.RegisterPrefab; other assets are blank placeholders. LoadAll gives the assets registered
+// with Engine.RegisterAsset under the folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +13,9 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> s_Placeholders = new Dictionary<string, Object>();
 
-		internal static void Reset() { s_Placeholders.Clear(); }
+		internal static readonly List<KeyValuePair<string, Type>> s_Assets = new List<KeyValuePair<string, Type>>();
+
+		internal static void Reset() { s_Placeholders.Clear(); s_Assets.Clear(); }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
@@ -38,7 +41,10 @@ namespace UnityEngine
 			return cache[key] = o;
 		}
 
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			return s_Assets.Where(a => a.Key.StartsWith(path.TrimEnd('/') + "/") && typeof(T).IsAssignableFrom(a.Value)).Select(a => (T)Load(a.Key, a.Value)).ToArray();
+		}
 
 		public static void UnloadUnusedAssets() { }
 	}
