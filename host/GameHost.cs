@@ -96,7 +96,7 @@ public static partial class GameHost
 		return System.Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
 	}
 
-	/// <summary>The screen as text: scene, open dialogs and every active label with its object path.</summary>
+	/// <summary>The screen as text: scene, open dialogs, every active label and reel symbol (in brackets while lit) with its object path.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
@@ -108,7 +108,16 @@ public static partial class GameHost
 		}
 		foreach (UILabel label in Object.FindObjectsOfType<UILabel>())
 			if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.AppendLine("  " + PathOf(label.transform) + ": " + label.text.Replace("\n", " / "));
+		foreach (UISymbol s in Object.FindObjectsOfType<UISymbol>())
+			if (s.symbol != null) sb.AppendLine("  " + PathOf(s.transform) + ": " + (Lit(s) ? "[" + s.symbol.id + "]" : s.symbol.id.ToString()));
 		return sb.ToString();
+	}
+
+	// A reel symbol is lit while UISymbol draws its sprite at its active depth.
+	static bool Lit(UISymbol s)
+	{
+		BindingFlags f = BindingFlags.NonPublic | BindingFlags.Instance;
+		return ((SpriteRenderer)typeof(UISymbol).GetField("spriteSymbol", f).GetValue(s)).sortingOrder == (int)typeof(UISymbol).GetField("activeDepth", f).GetValue(s);
 	}
 
 	static string PathOf(Transform t)

@@ -35,11 +35,9 @@ public class UIReel : MonoBehaviour
 	private int top;
 	private float offset, time, stopTime = -1f;
 	private List<SymbolInfo> feed;
-	private float[] litUntil;
 
 	void Awake()
 	{
-		litUntil = new float[symbols_on_reel.Count];
 		EventAggregator.AddListener(ESlotEvent.SlotEventReceiveReels, OnReceiveReels);
 		EventAggregator.AddListener(ESlotEvent.SlotEventSpin, OnSpin);
 		EventAggregator.AddListener(ESlotEvent.SlotEventStop, OnStop);
@@ -87,7 +85,6 @@ public class UIReel : MonoBehaviour
 		if (strip.Count == 0 || reelMode != EReelMode.Stoped || (message != null && !message.reels.Contains(id))) return;
 		for (int i = 0; i < symbols_on_reel.Count; i++) {
 			symbols_on_reel[i].SetNormal(true);
-			litUntil[i] = 0;
 		}
 		SpinMode mode = SlotGame.CurrentSpinMode;
 		time = -(id < mode.spinStartDelay.Length ? mode.spinStartDelay[id] : 0f);
@@ -209,17 +206,13 @@ public class UIReel : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places the rows and writes each row's symbol id on its label, in brackets while highlighted.
+	/// Places the rows.
 	/// </summary>
 	private void Draw()
 	{
 		for (int i = 0; i < symbols_on_reel.Count; i++) {
 			UISymbol s = symbols_on_reel[i];
 			s.transform.localPosition = new Vector3(0, (1 - i) * symbolHeight - offset, 0);
-			UILabel label = s.GetComponent<UILabel>();
-			if (label != null && s.symbol != null) {
-				label.text = litUntil[i] > Time.time ? "[" + s.symbol.id + "]" : s.symbol.id.ToString();
-			}
 		}
 	}
 
@@ -229,7 +222,6 @@ public class UIReel : MonoBehaviour
 		foreach (int row in positions[id]) {
 			if (row < 0 || row >= symbols_on_reel.Count) continue;
 			symbols_on_reel[row].SetActive(seconds, combinationId, untilSpin);
-			litUntil[row] = untilSpin ? float.MaxValue : Time.time + seconds;
 		}
 	}
 
@@ -303,7 +295,6 @@ public class UIReel : MonoBehaviour
 		if (reelMode != EReelMode.Stoped) return;
 		for (int i = 0; i < symbols_on_reel.Count; i++) {
 			if (symbols_on_reel[i].symbol != null) symbols_on_reel[i].SetNormal(true);
-			litUntil[i] = 0;
 		}
 	}
 

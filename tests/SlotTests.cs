@@ -35,11 +35,11 @@ public class SlotTests
 		}).ToArray();
 	}
 
-	// Symbol ids on the reels, [reel][row], as their labels show them.
+	// Symbol ids on the reels, [reel][row], as their symbols show them.
 	static int[][] Shown()
 	{
 		return UnityEngine.Object.FindObjectsOfType<UIReel>().OrderBy(r => r.id)
-			.Select(r => r.symbols_on_reel.Select(s => int.Parse(s.GetComponent<UILabel>().text.Trim('[', ']'))).ToArray()).ToArray();
+			.Select(r => r.symbols_on_reel.Select(s => s.symbol.id).ToArray()).ToArray();
 	}
 
 	static int[][] ServerValues(Harness h)

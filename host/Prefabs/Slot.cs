@@ -76,7 +76,6 @@ public static partial class GameHost
 			for (int row = 0; row < 3; row++)
 			{
 				UISymbol symbol = SlotPart<UISymbol>(reel.transform, "Row " + row, 0, 220 - 220 * row);
-				symbol.gameObject.AddComponent<UILabel>();
 				reel.symbols_on_reel.Add(symbol);
 			}
 			pack.reelsContainer[i] = reel;
