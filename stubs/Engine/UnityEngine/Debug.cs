@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Debug (Unity engine is not available here): prints to standard output
-// (Engine.LogWriter); errors and exceptions are also kept in Engine.Errors.
+// (Engine.LogWriter).
 using System;
 
 namespace UnityEngine
@@ -11,17 +11,8 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Write(Text(message)); }
 		public static void LogWarning(object message) { Engine.Write("Warning: " + Text(message)); }
 
-		public static void LogError(object message)
-		{
-			Engine.Errors.Add(Text(message));
-			Engine.Write("Error: " + Text(message));
-		}
-
-		public static void LogException(Exception exception)
-		{
-			Engine.Errors.Add(exception.ToString());
-			Engine.Write("Exception: " + exception);
-		}
+		public static void LogError(object message) { Engine.Write("Error: " + Text(message)); }
+		public static void LogException(Exception exception) { Engine.Write("Exception: " + exception); }
 
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }

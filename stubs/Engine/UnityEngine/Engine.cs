@@ -37,12 +37,8 @@ namespace UnityEngine
 
 		/// <summary>Set by Application.Quit (which also sends OnApplicationQuit and saves PlayerPrefs).</summary>
 		public static bool QuitRequested { get; private set; }
-		/// <summary>Raised by Application.Quit.</summary>
-		public static event Action OnQuit;
 		/// <summary>URLs passed to Application.OpenURL.</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
-		/// <summary>Errors and exceptions logged through Debug.</summary>
-		public static readonly List<string> Errors = new List<string>();
 		/// <summary>Where Debug output goes (standard output; null = silent).</summary>
 		public static TextWriter LogWriter = Console.Out;
 
@@ -103,9 +99,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.unscaledDeltaTime = 1f / 30;
 			Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.frameCount = 0;
 			QuitRequested = false;
-			OnQuit = null;
 			OpenedUrls.Clear();
-			Errors.Clear();
 			Application.Reset();
 			Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			Input.Reset();
@@ -279,7 +273,6 @@ namespace UnityEngine
 			QuitRequested = true;
 			SendToAll("OnApplicationQuit");
 			PlayerPrefs.Save();
-			if (OnQuit != null) OnQuit();
 		}
 
 		internal static void Write(string s)
