@@ -43,7 +43,7 @@ public class BonusTests
 		{
 			Assert.Contains("Pick a box!", h.Show());
 			// The glow runs round the boxes, one at a time.
-			DialogBoxGame d = Object.FindObjectOfType<DialogBoxGame>();
+			DialogBoxGame d = Object.FindObjectsOfType<DialogBoxGame>()[0];
 			Assert.Single(d.glows, g => g.enabled);
 			int lit = d.glows.FindIndex(g => g.enabled);
 			h.Run("wait 0.25");

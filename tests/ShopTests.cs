@@ -120,7 +120,7 @@ public class ShopTests
 		using (Harness h = new Harness().Boot())
 		{
 			h.Run("tap LobbyScreen OnShopClick coins", "wait 1.5");
-			BuyDialog shop = Object.FindObjectOfType<BuyDialog>();
+			BuyDialog shop = Object.FindObjectsOfType<BuyDialog>()[0];
 			Assert.True(shop.button_free_coins.isEnabled);
 			h.Run("tap BuyDialog OnFreeCoinsClick", "wait 1");
 			Assert.Contains("rewardLabel: Thanks for watching! You get 250 coins.", h.Show());

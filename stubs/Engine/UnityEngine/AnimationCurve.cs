@@ -29,15 +29,6 @@ namespace UnityEngine
 		}
 		public int length { get { return list.Count; } }
 
-		public int AddKey(float time, float value)
-		{
-			int i = 0;
-			while (i < list.Count && list[i].time < time) i++;
-			if (i < list.Count && list[i].time == time) return -1;
-			list.Insert(i, new Keyframe(time, value));
-			return i;
-		}
-
 		// Cubic Hermite between the two keys around t, from the out- and in-tangents; held at
 		// the end values outside the keys.
 		public float Evaluate(float t)

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
 		bool playing;
@@ -35,7 +34,6 @@ namespace UnityEngine
 		public void Play() { playing = true; startedAt = Time.time; pausedAt = 0f; }
 		public void Stop() { playing = false; pausedAt = 0f; }
 		public void Pause() { if (!playing) return; pausedAt = Time.time - startedAt; playing = false; }
-		public void UnPause() { if (playing) return; startedAt = Time.time - pausedAt; playing = true; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 	}

@@ -30,15 +30,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 	}
 
-	public class Collision2D
-	{
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector2 relativeVelocity { get; internal set; }
-	}
+	public class Collision2D { }
 
 	public static class Physics2D
 	{
@@ -79,12 +71,11 @@ namespace UnityEngine
 						Engine.SendToObject(b.gameObject, "OnTriggerEnter2D", a);
 						continue;
 					}
-					Vector2 va = ra != null ? ra.velocity : Vector2.zero, vb = rb != null ? rb.velocity : Vector2.zero;
 					if (Dynamic(ra)) Push(ra, n, Dynamic(rb) ? depth / 2 : depth);
 					if (Dynamic(rb)) Push(rb, -n, Dynamic(ra) ? depth / 2 : depth);
 					if (!entered) continue;
-					Engine.SendToObject(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a, rigidbody = rb, relativeVelocity = vb - va });
-					Engine.SendToObject(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b, rigidbody = ra, relativeVelocity = va - vb });
+					Engine.SendToObject(a.gameObject, "OnCollisionEnter2D", new Collision2D());
+					Engine.SendToObject(b.gameObject, "OnCollisionEnter2D", new Collision2D());
 				}
 		}
 

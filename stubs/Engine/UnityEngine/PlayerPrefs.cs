@@ -30,7 +30,6 @@ namespace UnityEngine
 						if (p.Length != 3) continue;
 						string k = Unescape(p[1]), v = Unescape(p[2]);
 						if (p[0] == "i") s_Prefs[k] = int.Parse(v, CultureInfo.InvariantCulture);
-						else if (p[0] == "f") s_Prefs[k] = float.Parse(v, CultureInfo.InvariantCulture);
 						else s_Prefs[k] = v;
 					}
 				return s_Prefs;
@@ -58,14 +57,11 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Prefs[key] = value; }
-		public static void SetFloat(string key, float value) { Prefs[key] = value; }
 		public static void SetString(string key, string value) { Prefs[key] = value ?? ""; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 
 		public static void Save()
 		{
@@ -73,8 +69,8 @@ namespace UnityEngine
 			StringBuilder b = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in s_Prefs)
 			{
-				string t = p.Value is int ? "i" : p.Value is float ? "f" : "s";
-				string v = p.Value is float ? ((float)p.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(p.Value, CultureInfo.InvariantCulture);
+				string t = p.Value is int ? "i" : "s";
+				string v = Convert.ToString(p.Value, CultureInfo.InvariantCulture);
 				b.Append(t).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(v)).Append('\n');
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);

@@ -57,14 +57,6 @@ namespace UnityEngine
 			return new AssetBundle { m_Names = names };
 		}
 
-		public static AssetBundle LoadFromFile(string path)
-		{
-			if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
-			AssetBundle b = LoadFromMemory(File.ReadAllBytes(path));
-			b.name = Path.GetFileName(path);
-			return b;
-		}
-
 		public string[] GetAllAssetNames() { return (string[])m_Names.Clone(); }
 
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }

@@ -54,8 +54,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-		public int childCount { get { return m_Children.Count; } }
-		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -78,11 +76,6 @@ namespace UnityEngine
 				m_LocalScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
 			}
 			Engine.SyncTree(gameObject);
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform ch in m_Children.ToArray()) ch.SetParent(null);
 		}
 
 		// A child by name, or a path of names separated by '/'.
