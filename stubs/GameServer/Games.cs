@@ -345,7 +345,7 @@ namespace GameServerStandIn
                 Dictionary<string, object> awards = J();
                 for (int i = 1; i <= 6; i++)
                 {
-                    string kind = game == "money_boxes" ? "money1" : game == "fs_boxes" ? "free_spins" : kinds[rnd.Next(kinds.Length)];
+                    string kind = game == "fs_boxes" ? "free_spins" : kinds[rnd.Next(kinds.Length)];
                     int amount = kind == "money1" ? (int)(stake * rnd.Next(3, 16)) : kind == "free_spins" ? 5 * rnd.Next(1, 5) : kind == "money2" ? rnd.Next(1, 6) : rnd.Next(1, 4);
                     awards[i.ToString()] = J(kind, amount);
                 }

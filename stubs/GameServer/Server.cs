@@ -263,7 +263,7 @@ namespace GameServerStandIn
         public int DailyAmount;
         /// <summary>Set by a test: the next spin stops every reel at these strip positions (then cleared).</summary>
         public int[] ForceStops;
-        /// <summary>Set by a test: bonus game started by 3 bonus symbols (boxes, money_boxes, fs_boxes, match3, coins).</summary>
+        /// <summary>Set by a test: bonus game started by 3 bonus symbols (boxes, fs_boxes, match3, coins).</summary>
         public string ForceBonusGame;
         public Dictionary<int, GameState> Games = new Dictionary<int, GameState>();
         public Random Rng;
