@@ -28,7 +28,7 @@ public class StartTests
 			{
 				again.Boot(h.Server.BaseUrl);
 				Assert.Contains("scene: lobby", again.Show());
-				Assert.DoesNotContain(h.Server.Log, l => l.StartsWith("users/new") && h.Server.Log.IndexOf(l) > 1);
+				Assert.Single(h.Server.Log, l => l.StartsWith("users/new"));
 				Assert.Equal("users/login key=" + key, h.Server.Log.Last(l => l.StartsWith("users/login")));
 			}
 		}
