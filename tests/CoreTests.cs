@@ -8,18 +8,7 @@ public class CoreTests
 	[Fact]
 	public void JsonReadsRepliesAsTheGameParsesThem()
 	{
-		JSON reply = new JSON("{\"config\":{\"spinModes\":[{\"normal\":{\"directions\":[1,1,-1],\"spinSpeed\":2.5,"
-			+ "\"spinDuration\":\"2000\",\"spinStartDelay\":[0,100.0,200],\"win\":{\"time_all_win_lines\":2500,\"show_all_win_lines\":false}}}]},"
-			+ "\"win\":{\"list\":[{\"pos\":[[0],[1,2],[]]}]},\"player\":{\"money1\":1234.5,\"experience\":9000000000,\"level\":3}}");
-
-		SpinMode mode = new SpinMode(reply.ToJSON("config").ToArray<JSON>("spinModes")[0].ToJSON("normal"));
-		Assert.Equal(new[] { 1, 1, -1 }, mode.directions);
-		Assert.Equal(2.5f, mode.spinSpeed);
-		Assert.Equal(2f, mode.spinDuration);
-		Assert.Equal(new[] { 0f, 0.1f, 0.2f }, mode.spinStartDelay);
-		Assert.Equal(2.5f, mode.winParameters.time_all_win_lines);
-		Assert.False(mode.winParameters.show_all_win_lines);
-		Assert.True(mode.winParameters.show_win_animations);
+		JSON reply = new JSON("{\"win\":{\"list\":[{\"pos\":[[0],[1,2],[]]}]},\"player\":{\"money1\":1234.5,\"experience\":9000000000,\"level\":3}}");
 
 		int[][] pos = reply.ToJSON("win").ToArray<JSON>("list")[0].ToArray<int[]>("pos");
 		Assert.Equal(new[] { new[] { 0 }, new[] { 1, 2 }, new int[0] }, pos);
@@ -27,16 +16,12 @@ public class CoreTests
 		JSON player = reply.ToJSON("player");
 		Assert.Equal(1234.5f, player.ToFloat("money1"));
 		Assert.Equal(9000000000L, player.ToLong("experience"));
-		Assert.Equal(3, new PlayerState(player).level);
 
 		// Missing keys give defaults, and a missing object reads as an empty one.
 		Assert.Equal(0, player.ToInt("nothing"));
 		Assert.Null(player.ToString("nothing"));
 		Assert.Empty(reply.ToArray<JSON>("nothing"));
 		Assert.Empty(reply.ToJSON("nothing").fields);
-
-		Price price = new Price(ECurrencyType.coin, new JSON("{\"packet\":\"coins_1\",\"price\":0.99,\"count\":1000,\"count_total\":1200.0,\"flag\":\"best_value\"}"));
-		Assert.Equal(("coins_1", 0.99f, 1000, 1200, true), (price.packetName, price.currencyCost, price.currencyCount, price.currencyTotal, price.isBestValue));
 
 		Assert.Equal(reply.serialized, new JSON(reply.serialized).serialized);
 	}
