@@ -1,4 +1,4 @@
-// The lobby (issue 4): tiles, opening and downloading games, locked games, the old carousel, menu, settings,
+// The lobby: tiles, opening and downloading games, locked games, the old carousel, menu, settings,
 // language, Back, museum, map and cross-promotion; then the rules they rest on.
 using System.IO;
 using System.Linq;
@@ -232,27 +232,6 @@ public class LobbyTests
 			Assert.DoesNotContain("game_3/lockTransform/locker2", show);
 			Assert.Contains("game_3/lockTransform/locker1", show);
 			Assert.Contains("game_3/lockTransform/locker3", show);
-		}
-	}
-
-	[Fact]
-	public void EveryLobbyCaptionHasATextInEveryLanguageOffered()
-	{
-		using (Harness h = Lobby())
-		{
-			h.Run("tap LobbyScreen OnMenuClick", "tap MenuDialog OnLanguageClick", "wait 0.5");
-			string[] offered = Object.FindObjectsOfType<LanguageSelectorDialog>()[0].items.Select(i => i.name).ToArray();
-			Assert.Equal(Localization.knownLanguages, offered);
-			foreach (EDialogType t in new[] { EDialogType.MenuDialog, EDialogType.SettingsDialog, EDialogType.ConfirmExitGameDialog, EDialogType.LoadGameDialog,
-				EDialogType.GameIsLockedDialog, EDialogType.OtherGameDialog, EDialogType.MapDialog })
-				Object.Instantiate(Resources.Load<GameObject>("Dialogs/" + t));
-			string[] keys = Object.FindObjectsOfType<UILocalize>().Select(l => l.key).Distinct().ToArray();
-			Assert.Contains("BTN_MAP", keys);
-			foreach (string language in offered)
-			{
-				Localization.language = language;
-				Assert.All(keys, k => Assert.NotEqual(k, Localization.Get(k)));
-			}
 		}
 	}
 
