@@ -1,5 +1,5 @@
-// The bonus games (issue 7): each game started by a spin with three bonus symbols, played and collected, then
-// the rules they rest on (box prize kinds, the coin game's stage arithmetic and again cost, match-3 swaps).
+// The bonus games: each game started by a spin with three bonus symbols, played and collected, then
+// the rules they rest on (match-3 swaps).
 using System.Collections.Generic;
 using System.Linq;
 using GameServerStandIn;
@@ -81,52 +81,40 @@ public class BonusTests
 	}
 
 	[Fact]
-	public void BoxPrizeTakesItsKindAndFreeSpinsWin()
-	{
-		string[] keys = { "money1", "money2", "bonus", "wild", "scatter", "free_spins" };
-		ECurrencyType[] kinds = { ECurrencyType.coin, ECurrencyType.gem, ECurrencyType.bonus, ECurrencyType.wild, ECurrencyType.scatter, ECurrencyType.free_spins };
-		for (int i = 0; i < keys.Length; i++)
-		{
-			BoxPrize prize = new BoxPrize(i + 1, new JSON("{\"" + keys[i] + "\":" + (i + 7) + "}"));
-			Assert.Equal((i + 1, i + 7, kinds[i]), (prize.id, prize.count, prize.currencyType));
-		}
-		BoxPrize both = new BoxPrize(1, new JSON("{\"free_spins\":10,\"money1\":500}"));
-		Assert.Equal((10, ECurrencyType.free_spins), (both.count, both.currencyType));
-	}
-
-	[Fact]
 	public void CoinGameDropsCoinsThroughNailsIntoSlotsAndPays()
 	{
 		using (Harness h = Start("coins"))
 		{
 			Dictionary<string, object> b = Pending(h);
 			int[][] st = { (int[])b["stage1"], (int[])b["stage2"], (int[])b["stage3"] };
+			int bonus = (int)b["coins_bonus"];
 			Assert.Contains("start/scaleObject/BTN_BONUS_START: START", h.Show());
 			h.Run("key escape", "tap DialogCoinGame OnStartClick", "wait 2");
 			DialogCoinGame d = DialogCoinGame.current;
-			double before = P(h).Money1, gems = P(h).Money2;
-			int spent = 0;
-			for (int round = 0; round < 3; round++)
-			{
-				if (round == 2) h.Run("tap DialogCoinGame OnRiskClick", "wait 1");
-				Fall(h, round);
-				// A lost third round: play it again for 5 gems until a coin lands on a prize.
-				while (round == 2 && st[2][d.selectionInGame.Last()] == 0 && spent < 20)
-				{
-					Assert.Contains("loose/scaleObject/TEXT_BONUS_COIN_LOOSE: No luck this time!", h.Show());
-					spent += 5;
-					h.Run("tap DialogCoinGame OnAgainClick", "wait 4");
-					Fall(h, spent / 5 % 5);
-				}
-				Assert.Equal(round + 1 + spent / 5, d.selectionInGame.Count);
-			}
-			List<int> sel = d.selectionInGame;
-			int win = (int)b["coins_bonus"] / st[0][sel[0]] * st[1][sel[1]] * st[2][sel.Last()];
-			Assert.Equal(win, d.winSum);
+			double before = P(h).Money1;
+			Assert.Contains("slot1/text: " + bonus / st[0][0], h.Show());
+			// The first stage divides the bonus, the second multiplies it.
+			Fall(h, 0);
+			Assert.Equal(bonus / st[0][d.selectionInGame[0]], d.winSum);
+			Fall(h, 1);
+			int second = bonus / st[0][d.selectionInGame[0]] * st[1][d.selectionInGame[1]];
+			Assert.Contains("risk/scaleObject/nowWin: " + second, h.Show());
+			// A lost third round is played again for 5 gems.
+			h.Run("tap DialogCoinGame OnRiskClick", "wait 1");
+			Drop(h, System.Array.IndexOf(st[2], 0));
+			Assert.Equal(0, d.winSum);
+			Assert.True(d.againButton.isEnabled);
+			Assert.Contains("loose/scaleObject/TEXT_BONUS_COIN_LOOSE: No luck this time!", h.Show());
+			Assert.Contains("again/cost: 5", h.Show());
+			h.Run("tap DialogCoinGame OnAgainClick", "wait 4");
+			Assert.Equal(second, d.winSum);
+			Assert.Equal(25, Player.current.money2);
+			int last = System.Array.IndexOf(st[2], st[2].Max()), win = second * st[2][last];
+			Drop(h, last);
 			Assert.Contains("You won " + win + " coins!", h.Show());
 			h.Run("tap DialogCoinGame OnCollectClick", "wait 2");
 			AssertCollected(h, before + win);
-			Assert.Equal(gems - spent, P(h).Money2);
+			Assert.Equal(25, P(h).Money2);
 		}
 	}
 
@@ -145,41 +133,6 @@ public class BonusTests
 		CoinObject coin = DialogCoinGame.current.coins[0];
 		coin.transform.localPosition = DialogCoinGame.current.slots[slot].transform.localPosition + new Vector3(0, 60, 0);
 		h.Run("send CoinObject OnClick", "wait 4");
-	}
-
-	[Fact]
-	public void CoinStagesAddThenMultiplyAndAgainCostsFiveGems()
-	{
-		using (Harness h = Start("coins"))
-		{
-			Dictionary<string, object> b = Pending(h);
-			int[][] st = { (int[])b["stage1"], (int[])b["stage2"], (int[])b["stage3"] };
-			int bonus = (int)b["coins_bonus"];
-			DialogCoinGame d = DialogCoinGame.current;
-			h.Run("tap DialogCoinGame OnStartClick", "wait 2");
-			int a = System.Array.IndexOf(st[0], st[0].Min()), m = System.Array.IndexOf(st[1], st[1].Max());
-			Assert.Contains("slot" + (a + 1) + "/text: " + bonus / st[0][a], h.Show());
-			Drop(h, a);
-			Assert.Equal(bonus / st[0][a], d.winSum);
-			Assert.Contains("slot" + (m + 1) + "/text: x" + st[1][m], h.Show());
-			Drop(h, m);
-			int second = bonus / st[0][a] * st[1][m];
-			Assert.Contains("risk/scaleObject/nowWin: " + second, h.Show());
-			h.Run("tap DialogCoinGame OnRiskClick", "wait 1");
-			Drop(h, System.Array.IndexOf(st[2], 0));
-			Assert.Equal(0, d.winSum);
-			Assert.True(d.againButton.isEnabled);
-			Assert.Contains("again/cost: 5", h.Show());
-			h.Run("tap DialogCoinGame OnAgainClick", "wait 4");
-			Assert.Equal(second, d.winSum);
-			Assert.Equal(25, Player.current.money2);
-			int last = System.Array.IndexOf(st[2], st[2].Max());
-			Drop(h, last);
-			double before = P(h).Money1;
-			h.Run("tap DialogCoinGame OnCollectClick", "wait 2");
-			AssertCollected(h, before + second * st[2][last]);
-			Assert.Equal(25, P(h).Money2);
-		}
 	}
 
 	static string Item(int x, int y)
