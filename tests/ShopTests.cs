@@ -28,8 +28,22 @@ public class ShopTests
 			Assert.Contains("dialogs: BuyDialog", h.Show());
 			Assert.Equal(10000, P(h).Money1);
 			Assert.Equal(10000, Player.current.money1);
-			Assert.DoesNotContain(h.Server.Log, l => l.StartsWith("payments/"));
 			Assert.Empty(OldPurchases.GetPurchses());
+			// The slot's extra shop and the offer when out of money are not paid either.
+			h.Run("key escape", "wait 1", "send LobbyGameItem OnClick", "wait 3", "tap ExtraContainer OnContainerClick", "wait 1");
+			Assert.Contains("ExtraShopDialog(Clone)/wildCountText: +250", h.Show());
+			Assert.Contains("purchase of wild not paid", h.Run("tap ExtraShopDialog OnWildBuyClick", "wait 1"));
+			Assert.Contains("dialogs: ExtraShopDialog", h.Show());
+			Assert.Equal(2, P(h).Wild);
+			Assert.Equal(2, Player.current.extraWild);
+			h.Run("key escape", "wait 1");
+			P(h).Money1 = 0;
+			Player.current.RefreshPlayer();
+			h.Run("wait 1", "tap UISpinButton OnButtonClick", "wait 2");
+			Assert.Contains("dialogs: SpecialOfferDialog", h.Show());
+			Assert.Contains("purchase of money_8 not paid", h.Run("tap SpecialOfferDialog OnBuyClick", "wait 1"));
+			Assert.Equal(0, P(h).Money1);
+			Assert.DoesNotContain(h.Server.Log, l => l.StartsWith("payments/"));
 		}
 	}
 
@@ -47,36 +61,6 @@ public class ShopTests
 			Assert.Equal(63, Player.current.money2);
 			Assert.DoesNotContain("BuyDialog", h.Show());
 			Assert.Empty(OldPurchases.GetPurchses());
-		}
-	}
-
-	[Fact]
-	public void HudExtraShopBuyIsNotPaid()
-	{
-		using (Harness h = new Harness().Boot())
-		{
-			h.Run("send LobbyGameItem OnClick", "wait 3", "tap ExtraContainer OnContainerClick", "wait 1");
-			Assert.Contains("ExtraShopDialog(Clone)/wildCountText: +250", h.Show());
-			Assert.Contains("purchase of wild not paid", h.Run("tap ExtraShopDialog OnWildBuyClick", "wait 1"));
-			Assert.Contains("dialogs: ExtraShopDialog", h.Show());
-			Assert.Equal(2, P(h).Wild);
-			Assert.Equal(2, Player.current.extraWild);
-		}
-	}
-
-	[Fact]
-	public void SpecialOfferWhenOutOfMoneyIsNotPaid()
-	{
-		using (Harness h = new Harness().Boot())
-		{
-			h.Run("send LobbyGameItem OnClick", "wait 3");
-			P(h).Money1 = 0;
-			Player.current.RefreshPlayer();
-			h.Run("wait 1", "tap UISpinButton OnButtonClick", "wait 2");
-			Assert.Contains("dialogs: SpecialOfferDialog", h.Show());
-			Assert.Contains("purchase of money_8 not paid", h.Run("tap SpecialOfferDialog OnBuyClick", "wait 1"));
-			Assert.Equal(0, P(h).Money1);
-			Assert.DoesNotContain(h.Server.Log, l => l.StartsWith("payments/"));
 		}
 	}
 
