@@ -1,5 +1,5 @@
-// The slot machine (issue 5): a job a test through the lobby tile and the slot's buttons, then the rules they rest
-// on (bet stepping, CanSpin, the queue SlotGame fills after a stop).
+// The slot machine: a job a test through the lobby tile and the slot's buttons, then the rules they rest
+// on (CanSpin, the queue SlotGame fills after a stop).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -118,6 +118,12 @@ public class SlotTests
 			Assert.Contains("betLabel: 2", h.Show());
 			Assert.Contains("totalBetLabel: 40", h.Show());
 			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnBetMinusClick");
+			Assert.Contains("betLabel: 5", h.Show());
+			h.Run("tap GamePanelController OnBetPlusClick");
+			Assert.Contains("betLabel: 1", h.Show());
+			// A bet between two steps moves to the step above.
+			SlotGame.current.bet = 3;
+			h.Run("tap GamePanelController OnBetPlusClick");
 			Assert.Contains("betLabel: 5", h.Show());
 			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnMaxBetClick");
 			Assert.Contains("totalBetLabel: 100", h.Show());
@@ -240,26 +246,6 @@ public class SlotTests
 			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap GamePanelController OnMenuClick", "tap MenuDialog OnLobbyClick", "wait 1");
 			Assert.Contains("scene: lobby", h.Show());
 			Assert.Equal(lobby, Listeners());
-		}
-	}
-
-	[Fact]
-	public void BetStepsMoveOffStepValuesAndWrap()
-	{
-		using (Harness h = Open())
-		{
-			SlotGame g = SlotGame.current;
-			g.ParseGameConfig(new JSON("{\"line_increment\":[1,5,10],\"bet_increment\":[1,2,5]}"));
-			g.bet = 3; g.IncrementBet();
-			Assert.Equal(5f, g.bet);
-			g.IncrementBet();
-			Assert.Equal(1f, g.bet);
-			g.DecrementBet();
-			Assert.Equal(5f, g.bet);
-			g.lines = 10; g.IncrementLines();
-			Assert.Equal(1, g.lines);
-			g.DecrementLines();
-			Assert.Equal(10, g.lines);
 		}
 	}
 
