@@ -45,7 +45,7 @@ public class StartTests
 			h.Run("tap LobbyGameItem#0 OnClick", "wait 3", "tap UISpinButton OnButtonClick", "wait 6");
 			System.Func<string, string[]> player = show => show.Split('\n').Where(l => Regex.IsMatch(l, "GamePanel/(money|level|experience|\\w+Container)")).ToArray();
 			string[] hud = player(h.Show());
-			Assert.Contains("  UI Root/GamePanel/money1Label: 9995", hud);
+			Assert.Contains("  UI Root/ScreenSlot/currentRoot/GamePanel/money1Label: 9995", hud);
 			using (Harness again = new Harness(dataDir: dir).Boot())
 			{
 				again.Run("tap LobbyGameItem#0 OnClick", "wait 3");
