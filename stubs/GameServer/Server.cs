@@ -116,11 +116,7 @@ namespace GameServerStandIn
                 int status = 200;
                 string type = "application/json";
                 byte[] body;
-                lock (this)
-                {
-                    body = Handle(ctx.Request, ref status, ref type);
-                    if (playersFile != null) File.WriteAllText(playersFile, JsonSerializer.Serialize(Players, Fields));
-                }
+                lock (this) body = Handle(ctx.Request, ref status, ref type);
                 ctx.Response.StatusCode = status;
                 ctx.Response.ContentType = type;
                 ctx.Response.ContentLength64 = body.Length;
@@ -158,6 +154,7 @@ namespace GameServerStandIn
             {
                 try { reply = handler(r); }
                 catch (Fail f) { reply = J("error", f.Message); }
+                finally { if (playersFile != null) File.WriteAllText(playersFile, JsonSerializer.Serialize(Players, Fields)); }
             }
             return JsonSerializer.SerializeToUtf8Bytes(reply);
         }
