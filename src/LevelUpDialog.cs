@@ -116,7 +116,7 @@ public class LevelUpDialog : DialogBase {
 		return false;
 	}
 
-	// Countdown in auto mode, then collect automatically
+	// Countdown in auto mode, then collect automatically unless collect was already tapped
 	IEnumerator Timer()
 	{
 		while (timer >= 0) {
@@ -124,6 +124,6 @@ public class LevelUpDialog : DialogBase {
 			timer--;
 			yield return new WaitForSeconds(1f);
 		}
-		OnCollectClick();
+		if (collectButton.isEnabled) OnCollectClick();
 	}
 }

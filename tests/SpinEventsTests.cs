@@ -62,6 +62,16 @@ public class SpinEventsTests
 			Assert.DoesNotContain("LevelUpDialog", h.Show());
 			Assert.Contains("bonus/levelup_collect", h.Server.Log.Select(l => l.Split(' ')[0]));
 			Assert.Equal("games/spin", h.Server.Log.Last().Split(' ')[0]);
+			// A collect tapped before the countdown ends, whose answer comes late, is the only one sent.
+			h.Server.Players.Values.First().Experience = 295;
+			h.Run("wait 9");
+			Assert.Contains("LevelUpDialog(Clone)/labelTimer: (", h.Show());
+			int port = h.Server.Port;
+			h.Server.Stop();
+			h.Run("tap LevelUpDialog OnCollectClick", "wait 11");
+			h.Server.Start(port);
+			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
+			Assert.Equal(2, h.Server.Log.Count(l => l.StartsWith("bonus/levelup_collect")));
 		}
 	}
 
