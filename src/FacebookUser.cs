@@ -77,13 +77,18 @@ public class FacebookUser
 
 		public void LoadImage(Action onLoaded)
 		{
-				// Callbacks accumulate; each call adds its handler, and a cache hit returns
-				// without invoking them.
+				// Callbacks accumulate; each call adds its handler, and a cache hit invokes them
+				// at once.
 				onImageLoaded += onLoaded;
 				if(GameCache.isCached(fb_id + ".jpg"))
 				{
 						fb_image = GameCache.LoadTexture(fb_id + ".jpg");
 						imgIsLoaded = true;
+
+						if(onImageLoaded != null)
+						{
+								onImageLoaded();
+						}
 
 						// Loading the logged-in player's own picture, cached or fetched, is what
 						// raises the logged-in event.

@@ -159,6 +159,11 @@ public class ShopTests
 			Assert.Contains("friendItem(Clone)/labelName: Local Player", h.Show());
 			Assert.Equal("Local Player", FacebookManager.current.fb_player_name);
 			Assert.Contains(h.Server.Log, l => l.StartsWith("users/fb_login"));
+			new FacebookUser("1000").LoadImage(null);
+			h.Run("wait 1");
+			bool loaded = false;
+			new FacebookUser("1000").LoadImage(() => loaded = true); // the picture is cached now
+			Assert.True(loaded);
 			h.Run("tap LobbyScreen OnMenuClick", "wait 1", "tap MenuDialog OnLogoutClick", "wait 2");
 			Assert.False(Facebook.Unity.FB.IsLoggedIn);
 			Assert.DoesNotContain("Local Player", h.Show());
