@@ -125,8 +125,11 @@ public class FacebookUser
 		/// </summary>
 		void OnGetUserPicture(IResult res)
 		{
-				JSON response = new JSON(res.RawResult);
-				image_url = response.ToJSON("data").ToString("url");
+				if(string.IsNullOrEmpty(res.Error))
+				{
+						JSON response = new JSON(res.RawResult);
+						image_url = response.ToJSON("data").ToString("url");
+				}
 
 				imgIsLoaded = true;
 
