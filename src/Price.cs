@@ -33,8 +33,9 @@ public class Price
         bonusPercent = json.ToInt("extra_percents");
         currencyCount = json.ToInt("count");
         currencyTotal = json.ToInt("count_total");
-        // Unknown or absent flags change nothing, and flags are only ever set, so one from an
-        // earlier parse stays after Refresh.
+        // Each parse sets the flags anew; an unknown or absent flag leaves both false.
+        isMostPopular = false;
+        isBestValue = false;
         string flag = json.ToString("flag");
         if (flag != null)
         {
