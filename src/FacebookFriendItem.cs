@@ -14,8 +14,8 @@ public class FacebookFriendItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// If the avatar has not loaded yet, the item waits for the user's image event. The handler is
-    /// never removed.
+    /// If the avatar has not loaded yet, the item waits for the user's image event until it is
+    /// destroyed.
     /// </summary>
     public void Init(FacebookUser user) {
         this.user = user;
@@ -27,6 +27,12 @@ public class FacebookFriendItem : MonoBehaviour {
             user.onImageLoaded += OnTextureLoaded;
         } else {
             textureItem.mainTexture = user.fb_image;
+        }
+    }
+
+    private void OnDestroy() {
+        if (user != null) {
+            user.onImageLoaded -= OnTextureLoaded;
         }
     }
 
