@@ -164,6 +164,11 @@ public class UISymbol : MonoBehaviour {
         if(symbol.activeFrameId > 0 && combinationId > 0) {
             fi = SlotGame.current.resourcesPack.frames[symbol.activeFrameId - 1];
 
+            // A frame still shown is replaced, and its timer stopped so that it cannot end the new one.
+            StopAllCoroutines();
+            if(frame != null) {
+                DestroyImmediate(frame.gameObject);
+            }
             frame = NGUITools.AddChild<UIFrameMeshRenderer>(gameObject);
             frame.Init(fi.size, LinesTexturesCache.current.cache[combinationId - 1], 32);
             frame.transform.localPosition = fi.pivot;

@@ -66,6 +66,11 @@ public class SlotTests
 			show = h.Run("wait 1.5", "show");
 			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
 			Assert.Contains("Reel 0/Row 1: [1]", show);
+			// The next line lights the same symbol again as line 1's time ends: one frame a lit symbol.
+			show = h.Run("wait 1.5", "show");
+			Assert.Contains("infoLabel: LINE 10 PAYS 5", show);
+			Assert.Contains("Reel 0/Row 1: [1]", show);
+			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<UIFrameMeshRenderer>().Length);
 		}
 	}
 
