@@ -95,6 +95,7 @@ public class UISymbol : MonoBehaviour {
             CreateFrame(time, combinationId);
             return;
         }
+        isActive = true;
 
         // The sprite is made fully transparent so only the instantiated prefab shows; SetNormal
         // restores the alpha.
@@ -224,9 +225,8 @@ public class UISymbol : MonoBehaviour {
 
         TweenAlpha.Begin(newSymbol.gameObject, 0.3f, 0);
         TweenAlpha.Begin(spriteSymbol.gameObject, 0.3f, 1);
-        // Destroy runs at the end of the frame, so the old sprite is removed before its fade out
-        // can play.
-        Destroy(newSymbol.gameObject);
+        // The old sprite is removed once its fade out has played.
+        Destroy(newSymbol.gameObject, 0.3f);
 
         symbol = new_symbol;
     }
