@@ -31,13 +31,18 @@ public class SpriteVideoCache : MonoBehaviour
 
 	/// <summary>
 	/// Needs an instance that has run Awake. The first request for a type takes the first entry in
-	/// animations with that type. Without such an entry, null is stored for the type.
+	/// animations with that type. Without such an entry, the renderer is left as it is.
 	/// </summary>
 	public static void AnimateImage(EAnimationType type, SpriteRenderer animatedImage)
 	{
 		if (!current.animatedNow.ContainsKey(type))
 		{
-			current.animatedNow.Add(type, current.animations.Find(a => a.animationType == type));
+			SpriteVideoData data = current.animations.Find(a => a.animationType == type);
+			if (data == null)
+			{
+				return;
+			}
+			current.animatedNow.Add(type, data);
 		}
 
 		current.animatedNow[type].Add2DSprite(animatedImage);

@@ -75,6 +75,18 @@ public class SlotTests
 	}
 
 	[Fact]
+	public void WinLoopGoesOnWhenTheMachineHasNoWildTextAnimation()
+	{
+		using (Harness h = Open())
+		{
+			SpriteVideoCache.current.animations.RemoveAll(a => a.animationType == EAnimationType.wild);
+			Force(h, Server.Wild, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnButtonClick", "wait 7.5");
+			Assert.Contains("infoLabel: LINE 10 PAYS 5", h.Show());
+		}
+	}
+
+	[Fact]
 	public void StopButtonStopsReelsEarly()
 	{
 		using (Harness h = Open())
