@@ -174,8 +174,8 @@ public class UILineRenderer : UI2DSprite
 		v = v / ( (p1.x - p2.x) * (p4.y - p3.y) - (p1.y - p2.y) * (p4.x - p3.x) );
 		
 		// Parallel edges divide by zero, and the infinite or NaN result fails this test. So does a
-		// crossing outside the stretched edges. In both cases p2, the stretched end of the first
-		// edge, is returned.
+		// crossing outside the stretched edges. In both cases the first edge's own end, p2 less
+		// its stretch, is returned.
 		if( u >= 0 && u <= 1 && v >= 0 && v <= 1)
 		{
 			float x = p1.x + u * (p2.x - p1.x);
@@ -185,7 +185,7 @@ public class UILineRenderer : UI2DSprite
 		}
 		else
 		{
-			return p2;
+			return p2 + (p1 - p2).normalized * 100f;
 		}
 	}
 	

@@ -188,7 +188,8 @@ public class UILineRendererGlow : UITexture
     	v = v / ( (p1.x - p2.x) * (p4.y - p3.y) - (p1.y - p2.y) * (p4.x - p3.x) );
 		
 		// Parallel edges give infinity or NaN, and these fail this test, as does a crossing
-		// outside the stretched edges. Either way p2 is returned.
+		// outside the stretched edges. Either way the first edge's own end, p2 less its stretch,
+		// is returned.
 		if( u >= 0 && u <= 1 && v >= 0 && v <= 1)
 		{
 	        float x = p1.x + u*(p2.x-p1.x);
@@ -197,7 +198,7 @@ public class UILineRendererGlow : UITexture
 	    }
 	    else
 		{
-	        return p2;
+	        return p2 + (p1 - p2).normalized * 100f;
 	    }
 	}
 		

@@ -87,6 +87,25 @@ public class SlotTests
 	}
 
 	[Fact]
+	public void PayLinesJoinAtTheirPoints()
+	{
+		using (Harness h = Open())
+		{
+			// Line 1 runs straight along the middle row, so every corner lies over one of its points.
+			UILineRenderer line = SlotLineController.current.lines[0].lineObject;
+			float[] xs = line.points.Select(p => p.x).ToArray();
+			line.UpdateGeometry();
+			Assert.All(line.geometry.verts.buffer.Take(line.geometry.verts.size), v => Assert.Contains(v.x, xs));
+			UILineRendererGlow glow = new GameObject("glow").AddComponent<UILineRendererGlow>();
+			glow.mainTexture = new Texture2D();
+			glow.points = line.points;
+			glow.ShowLineBlink(0.5f);
+			h.Run("wait 1");
+			Assert.All(glow.geometry.verts.buffer.Take(glow.geometry.verts.size), v => Assert.Contains(v.x, xs));
+		}
+	}
+
+	[Fact]
 	public void StopButtonStopsReelsEarly()
 	{
 		using (Harness h = Open())
