@@ -107,8 +107,8 @@ public class UILineRendererGlow : UITexture
 			prevLinePoint2 = tmpLinePoint3;
 			
 			// Centre-line vertices get this pale tint and the outer edges get the widget colour.
-			// The three-argument constructor gives alpha 1.
-			Color color1 = new Color(1f,0.8f,0.8f);
+			// Both take the widget's alpha.
+			Color color1 = new Color(1f,0.8f,0.8f,color.a);
 
 			cols.Add(color);
 			cols.Add(color1);

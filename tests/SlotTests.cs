@@ -87,7 +87,7 @@ public class SlotTests
 	}
 
 	[Fact]
-	public void PayLinesJoinAtTheirPoints()
+	public void PayLinesJoinAtTheirPointsAndAHiddenGlowShowsNothing()
 	{
 		using (Harness h = Open())
 		{
@@ -102,6 +102,7 @@ public class SlotTests
 			glow.ShowLineBlink(0.5f);
 			h.Run("wait 1");
 			Assert.All(glow.geometry.verts.buffer.Take(glow.geometry.verts.size), v => Assert.Contains(v.x, xs));
+			Assert.All(glow.geometry.cols.buffer.Take(glow.geometry.cols.size), c => Assert.Equal(0, c.a));
 		}
 	}
 
