@@ -56,6 +56,7 @@ public class SpriteRendererAnimation : MonoBehaviour
 	public void Stop()
 	{
 		StopCoroutine("Go");
+		isPlaying = false;
 	}
 		
 	IEnumerator Go()

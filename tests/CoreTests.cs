@@ -1,4 +1,4 @@
-// The JSON reader on the replies the game parses, and the EventAggregator queue run on the engine's frames.
+// The JSON reader on the replies the game parses, the EventAggregator queue run on the engine's frames, and a sprite animation.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -75,5 +75,21 @@ public class CoreTests
 		Engine.Run(1);
 		Assert.False(EventAggregator.current.queueIsRuning);
 		Assert.Equal(loops, seen.FindAll(s => s.StartsWith("SlotEventBigWin")).Count);
+	}
+
+	[Fact]
+	public void SpriteAnimationPlaysAgainAfterStop()
+	{
+		Engine.Reset();
+		Engine.LogWriter = null;
+		GameObject go = new GameObject("anim");
+		go.AddComponent<SpriteRenderer>();
+		SpriteRendererAnimation anim = go.AddComponent<SpriteRendererAnimation>();
+		anim.spriteList.AddRange(new[] { new Sprite(), new Sprite(), new Sprite() });
+		Engine.Run(0.1f);
+		anim.Stop();
+		anim.Play();
+		Engine.Run(0.1f);
+		Assert.Equal(1, anim.currentFrame);
 	}
 }
