@@ -30,6 +30,7 @@ public class UISymbol_bkp : MonoBehaviour {
 
     void Awake() {
         spriteSymbol1 = NGUITools.AddChild<UI2DSprite>(gameObject);
+        spriteSymbol = NGUITools.AddChild<SpriteRenderer>(gameObject);
     }
 
     public void SetNormal(bool resetState = false) {
@@ -44,7 +45,6 @@ public class UISymbol_bkp : MonoBehaviour {
         spriteSymbol1.sprite2D = symbol.normalSprite;
         spriteSymbol1.MakePixelPerfect();
 
-        // spriteSymbol is never assigned in this class, so it is passed here as null.
         SpriteVideoCache.StopAnimate(symbol.activeAnimationType, spriteSymbol);
 
         if(activePrefab != null) {

@@ -107,6 +107,22 @@ public class SlotTests
 	}
 
 	[Fact]
+	public void BackupSymbolLightsWithItsFrameBackground()
+	{
+		using (Harness h = Open())
+		{
+			Sprite bg = new Sprite();
+			SlotGame.current.frames.Add(new FrameInfo { id = 1, bgSprite = bg });
+			UISymbol_bkp s = new GameObject("symbol").AddComponent<UISymbol_bkp>();
+			s.symbol = new SymbolInfo { activeFrameId = 1 };
+			s.SetActive(1f, Color.white);
+			s.SetExtraActive(1f, Color.white);
+			h.Run("wait 0.5");
+			Assert.Contains(s.GetComponentsInChildren<SpriteRenderer>(), r => r.sprite == bg);
+		}
+	}
+
+	[Fact]
 	public void StopButtonStopsReelsEarly()
 	{
 		using (Harness h = Open())
