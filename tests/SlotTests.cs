@@ -66,6 +66,59 @@ public class SlotTests
 			show = h.Run("wait 1.5", "show");
 			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
 			Assert.Contains("Reel 0/Row 1: [1]", show);
+			// The next line lights the same symbol again as line 1's time ends: one frame a lit symbol.
+			show = h.Run("wait 1.5", "show");
+			Assert.Contains("infoLabel: LINE 10 PAYS 5", show);
+			Assert.Contains("Reel 0/Row 1: [1]", show);
+			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<UIFrameMeshRenderer>().Length);
+		}
+	}
+
+	[Fact]
+	public void WinLoopGoesOnWhenTheMachineHasNoWildTextAnimation()
+	{
+		using (Harness h = Open())
+		{
+			SpriteVideoCache.current.animations.RemoveAll(a => a.animationType == EAnimationType.wild);
+			Force(h, Server.Wild, 1, 1, 2, 3);
+			h.Run("tap UISpinButton OnButtonClick", "wait 7.5");
+			Assert.Contains("infoLabel: LINE 10 PAYS 5", h.Show());
+		}
+	}
+
+	[Fact]
+	public void PayLinesJoinAtTheirPointsAndAHiddenGlowShowsNothing()
+	{
+		using (Harness h = Open())
+		{
+			// Line 1 runs straight along the middle row, so every corner lies over one of its points.
+			UILineRenderer line = SlotLineController.current.lines[0].lineObject;
+			float[] xs = line.points.Select(p => p.x).ToArray();
+			line.UpdateGeometry();
+			Assert.All(line.geometry.verts.buffer.Take(line.geometry.verts.size), v => Assert.Contains(v.x, xs));
+			UILineRendererGlow glow = new GameObject("glow").AddComponent<UILineRendererGlow>();
+			glow.mainTexture = new Texture2D();
+			glow.points = line.points;
+			glow.ShowLineBlink(0.5f);
+			h.Run("wait 1");
+			Assert.All(glow.geometry.verts.buffer.Take(glow.geometry.verts.size), v => Assert.Contains(v.x, xs));
+			Assert.All(glow.geometry.cols.buffer.Take(glow.geometry.cols.size), c => Assert.Equal(0, c.a));
+		}
+	}
+
+	[Fact]
+	public void BackupSymbolLightsWithItsFrameBackground()
+	{
+		using (Harness h = Open())
+		{
+			Sprite bg = new Sprite();
+			SlotGame.current.frames.Add(new FrameInfo { id = 1, bgSprite = bg });
+			UISymbol_bkp s = new GameObject("symbol").AddComponent<UISymbol_bkp>();
+			s.symbol = new SymbolInfo { activeFrameId = 1 };
+			s.SetActive(1f, Color.white);
+			s.SetExtraActive(1f, Color.white);
+			h.Run("wait 0.5");
+			Assert.Contains(s.GetComponentsInChildren<SpriteRenderer>(), r => r.sprite == bg);
 		}
 	}
 
