@@ -48,13 +48,14 @@ public class AdsChartboost:IAdsPlatform
 			Debug.LogWarning("############# Chartboost show");
 		}
 		// Shows only a cached ad; otherwise both flags are cleared at once, so callers see it as
-		// finished and not seen.
+		// finished and not seen, and a new ad is cached for the next request.
 		if(ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.Default)){
 			ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.Default);
 		}
 		else{
 			wasShowed = false;
 			isShowed = false;
+			ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
 		}
 
 	}

@@ -147,6 +147,15 @@ public class ShopTests
 			Assert.Contains("GA event: Google Analytics / Auto Instrumentation / Game Launch", h.Log);
 			Assert.Contains("AppLovin: interstitial shown", h.Run("key escape", "wait 1"));
 			Assert.Contains("ConfirmExitGameDialog", h.Show());
+			// Chartboost: the cache after a show finds no fill; once an ad can be had again, a later request shows one.
+			IAdsPlatform chartboost = Game.current.gameSettings.ad_platforms["chartboost"];
+			ChartboostSDK.Chartboost.NoFill = true;
+			chartboost.ShowInterstitial();
+			ChartboostSDK.Chartboost.NoFill = false;
+			chartboost.ShowInterstitial();
+			Assert.False(chartboost.WasShow());
+			chartboost.ShowInterstitial();
+			Assert.True(chartboost.WasShow());
 		}
 	}
 

@@ -30,6 +30,8 @@ namespace ChartboostSDK
 
         /// <summary>Reward the stand-in reports for a completed video.</summary>
         public static int RewardAmount = 1;
+        /// <summary>Set by a test: caching an interstitial finds no ad (no fill, or offline) and fails to load.</summary>
+        public static bool NoFill;
 
         static readonly HashSet<CBLocation> interstitials = new HashSet<CBLocation>(), videos = new HashSet<CBLocation>();
 
@@ -38,6 +40,11 @@ namespace ChartboostSDK
 
         public static void cacheInterstitial(CBLocation location)
         {
+            if (NoFill)
+            {
+                if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.NoAdFound);
+                return;
+            }
             interstitials.Add(location);
             if (didCacheInterstitial != null) didCacheInterstitial(location);
         }
