@@ -44,6 +44,7 @@ public class Transition : MonoBehaviour
         // Colliders switch at once so input is blocked or freed before any fade runs.
         Transition.current.boxCollider2D.enabled = _active;
         Transition.current.boxCollider.enabled = _active;
+        Transition.current.StopAllCoroutines();
         Transition.current.StartCoroutine(Transition.current.SetTransition(_active));
         if (_active)
         {

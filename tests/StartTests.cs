@@ -79,9 +79,11 @@ public class StartTests
 		using (Harness h = new Harness().Boot())
 		{
 			int port = h.Server.Port;
+			h.Run("tap Game LoadScene lobby", "wait 0.2");
 			h.Server.Stop();
 			h.Run("tap LobbyGameItem#0 OnClick", "wait 3");
 			Assert.Contains("dialogs: ErrorDialog", h.Show());
+			Assert.True(Transition.isActive());
 			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
 			Assert.Contains("dialogs: ErrorDialog", h.Show());
 			h.Server.Start(port);
