@@ -103,7 +103,7 @@ public class BoostPanelController : MonoBehaviour {
 	//---------------------------------------------------------------------------
 	void OnGetBoostList(RequestData req) {
 		// The dictionary is replaced before the success check, so a failed request leaves it empty
-		// and OnBuyClick would find no key.
+		// and isInited unset, and OnBuyClick buys nothing.
 		boosts = new Dictionary<int, int>();
 		if(!req.isSuccess) return;
 		JSON data = req.Result.ToJSON("boosts_list");
@@ -204,6 +204,7 @@ public class BoostPanelController : MonoBehaviour {
 	
 	//----------------------------------------------------------------------------
 	void OnBuyClick(int id) {
+		if(!isInited) return;
 		int cost= boosts[id];
 		// Costs above the gem balance open the gem shop instead of buying.
 		if(cost >  Player.current.money2) {

@@ -84,6 +84,7 @@ public class StartTests
 			h.Run("tap LobbyGameItem#0 OnClick", "wait 3");
 			Assert.Contains("dialogs: ErrorDialog", h.Show());
 			Assert.True(Transition.isActive());
+			Assert.DoesNotContain("error:", h.Run("tap BoostPanelController OnOpenButtonClick", "wait 0.5", "tap BoostPanelController OnBuy1Click"));
 			h.Run("tap ErrorDialog OnRetryClick", "wait 3");
 			Assert.Contains("dialogs: ErrorDialog", h.Show());
 			h.Server.Start(port);
