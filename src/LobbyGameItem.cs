@@ -152,8 +152,9 @@ public class LobbyGameItem : MonoBehaviour
         
         Destroy(progressObject);
         
-        // Set even when the download failed, so the next tap tries to open the game.
-        isLoaded = true;
+        // Set only when the download reached the cache, so after a failure the next tap offers the
+        // download again.
+        isLoaded = GameCache.isGameCached(info);
     }
     
     private void CreateProgress()

@@ -60,6 +60,11 @@ public class LobbyTests
 		{
 			h.Run("send LobbyGameItem#1 OnClick");
 			Assert.Contains("text: Loading Desert Caravan...", h.Show());
+			int port = h.Server.Port;
+			h.Server.Stop();
+			h.Run("tap LoadGameDialog OnLoadClick", "wait 1", "send LobbyGameItem#1 OnClick");
+			Assert.Contains("dialogs: LoadGameDialog", h.Show());
+			h.Server.Start(port);
 			h.Run("tap LoadGameDialog OnLoadClick", "wait 1");
 			Assert.Contains("bundles/game_2 key=", h.Server.Log);
 			Assert.Equal("game_2\n", File.ReadAllText(Path.Combine(h.DataDir, "bundles", "game_2")));
