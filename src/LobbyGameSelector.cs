@@ -188,7 +188,7 @@ public class LobbyGameSelector : MonoBehaviour
 			{
 				if ( (180 - Mathf.Abs(item.currentAngle)) < minValue)
 				{
-					minValue = 180 - item.currentAngle;
+					minValue = 180 - Mathf.Abs(item.currentAngle);
 					selItem = item;
 				}
 			}

@@ -104,6 +104,11 @@ public class LobbyTests
 			Assert.Equal("old_2", front.name);
 			Assert.True(Mathf.Abs(Mathf.DeltaAngle(front.currentAngle, 180)) < 0.01f);
 			Assert.Equal(600, front.transform.localPosition.z, 1);
+			// A slow long drag, then, while the carousel turns old_1 to the front, a short drag back, released as old_1
+			// passes old_2 (old_1 at -120.5, old_2 at 119.5): the snap goes on to old_1.
+			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag 590,0", "wait 1", "send LobbyGameSelector OnPress false");
+			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag -75,0", "send LobbyGameSelector OnPress false", "wait 6");
+			Assert.Equal("old_1", Front().name);
 		}
 	}
 
