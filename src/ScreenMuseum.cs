@@ -150,7 +150,7 @@ public class ScreenMuseum : ScreenBase {
 
 		foreach (MuseumGameItem item in items) {
 			if(item.isEnable){
-				item.SetSelection(id);
+				item.SetSelection(items[id].id);
 			}
 		}
 

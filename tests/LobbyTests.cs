@@ -183,6 +183,8 @@ public class LobbyTests
 			Assert.Contains("exposition_0/museum_pack_2(Clone)/title: Collection 2", h.Show());
 			h.Run("send MuseumGameItem#0 OnClick", "wait 1");
 			Assert.Contains("exposition_1/museum_pack_1(Clone)/artifact4/label: artifact 1-4", h.Show());
+			Assert.True(Find<MuseumGameItem>("item_1").statusIcon.enabled);
+			Assert.False(Find<MuseumGameItem>("item_2").statusIcon.enabled);
 			Assert.Equal(new Vector3(0, -40, 0), Find<MuseumExposition>("exposition_1").transform.localPosition);
 			Find<MuseumGamePack>("museum_pack_1(Clone)").OnW2_Click();
 			h.Run("wait 1");
