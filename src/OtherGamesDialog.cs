@@ -42,10 +42,11 @@ public class OtherGamesDialog : DialogBase {
 	}
 	
 	private void InitSingle(List<OtherGamesInfo> info) {
-		// Random.Range with int bounds excludes the max, so the index stays in range; an empty
-		// list still throws.
+		// Random.Range with int bounds excludes the max, so the index stays in range; with an empty
+		// list the item is hidden.
 		int id = Random.Range(0, info.Count);
-		singleItem.Init(info[id]);
+		singleItem.gameObject.SetActive(info.Count > 0);
+		if(info.Count > 0) singleItem.Init(info[id]);
 	}
 	
 	private void InitList(List<OtherGamesInfo> infoList) {
@@ -61,9 +62,9 @@ public class OtherGamesDialog : DialogBase {
 		}
 		
 		blankItem.gameObject.SetActive(false);
-		// Items sit two per column at 190 units; for example 11 items give floor(5.5) = 5 columns,
-		// 950 wide, so maxOffset is 950 - 880 = 70.
-		this.contentWidth = Mathf.FloorToInt(infoList.Count / 2f) * 190;
+		// Items sit two per column at 190 units; for example 11 items give ceil(5.5) = 6 columns,
+		// 1140 wide, so maxOffset is 1140 - 880 = 260.
+		this.contentWidth = Mathf.CeilToInt(infoList.Count / 2f) * 190;
 		// A negative maxOffset means everything fits in one 880-wide page, and both paging buttons
 		// then do nothing.
 		this.maxOffset = contentWidth - 880;
@@ -89,7 +90,7 @@ public class OtherGamesDialog : DialogBase {
 	
 	void RecalcOffsetTest() {
 		OtherGamesDialogItem[] list = scroll.GetComponentsInChildren<OtherGamesDialogItem>();
-		this.contentWidth = Mathf.FloorToInt(list.Length / 2f) * 190;
+		this.contentWidth = Mathf.CeilToInt(list.Length / 2f) * 190;
 		this.maxOffset = contentWidth - 880;
 	}
 	

@@ -227,6 +227,13 @@ public class LobbyTests
 			Assert.Equal(h.Server.BaseUrl + "promo/3", Engine.OpenedUrls.Last());
 			h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 2", "wait 1");
 			Assert.Contains("singleItem/buttonText: PLAY NOW", h.Show());
+			// An odd count: the last column pages into view too; no banners: an empty single dialog.
+			OtherGamesController.current.otherGamesListIcons.RemoveAt(11);
+			OtherGamesController.current.otherGamesListBanners.Clear();
+			h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 1", "wait 1", "tap OtherGamesDialog OnNextListClick", "wait 2");
+			Assert.Equal(6 * 190 - 880, Object.FindObjectsOfType<UIScrollView>().First(s => s.name == "scroll").panel.clipOffset.x, 1);
+			Assert.DoesNotContain("error", h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 2", "wait 1"));
+			Assert.DoesNotContain("singleItem", h.Show());
 		}
 	}
 
