@@ -42,6 +42,7 @@ public class OtherGamesDialogItem : MonoBehaviour {
 		else {
 			if(Game.debug) Debug.LogWarning(www.error);
 		}
+		www.Dispose();
 	}
 
 	public void OnClick() {
