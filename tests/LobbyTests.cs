@@ -60,6 +60,11 @@ public class LobbyTests
 		{
 			h.Run("send LobbyGameItem#1 OnClick");
 			Assert.Contains("text: Loading Desert Caravan...", h.Show());
+			int port = h.Server.Port;
+			h.Server.Stop();
+			h.Run("tap LoadGameDialog OnLoadClick", "wait 1", "send LobbyGameItem#1 OnClick");
+			Assert.Contains("dialogs: LoadGameDialog", h.Show());
+			h.Server.Start(port);
 			h.Run("tap LoadGameDialog OnLoadClick", "wait 1");
 			Assert.Contains("bundles/game_2 key=", h.Server.Log);
 			Assert.Equal("game_2\n", File.ReadAllText(Path.Combine(h.DataDir, "bundles", "game_2")));
@@ -99,6 +104,11 @@ public class LobbyTests
 			Assert.Equal("old_2", front.name);
 			Assert.True(Mathf.Abs(Mathf.DeltaAngle(front.currentAngle, 180)) < 0.01f);
 			Assert.Equal(600, front.transform.localPosition.z, 1);
+			// A slow long drag, then, while the carousel turns old_1 to the front, a short drag back, released as old_1
+			// passes old_2 (old_1 at -120.5, old_2 at 119.5): the snap goes on to old_1.
+			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag 590,0", "wait 1", "send LobbyGameSelector OnPress false");
+			h.Run("send LobbyGameSelector OnPress true", "send LobbyGameSelector OnDrag -75,0", "send LobbyGameSelector OnPress false", "wait 6");
+			Assert.Equal("old_1", Front().name);
 		}
 	}
 
@@ -173,6 +183,8 @@ public class LobbyTests
 			Assert.Contains("exposition_0/museum_pack_2(Clone)/title: Collection 2", h.Show());
 			h.Run("send MuseumGameItem#0 OnClick", "wait 1");
 			Assert.Contains("exposition_1/museum_pack_1(Clone)/artifact4/label: artifact 1-4", h.Show());
+			Assert.True(Find<MuseumGameItem>("item_1").statusIcon.enabled);
+			Assert.False(Find<MuseumGameItem>("item_2").statusIcon.enabled);
 			Assert.Equal(new Vector3(0, -40, 0), Find<MuseumExposition>("exposition_1").transform.localPosition);
 			Find<MuseumGamePack>("museum_pack_1(Clone)").OnW2_Click();
 			h.Run("wait 1");
@@ -215,6 +227,13 @@ public class LobbyTests
 			Assert.Equal(h.Server.BaseUrl + "promo/3", Engine.OpenedUrls.Last());
 			h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 2", "wait 1");
 			Assert.Contains("singleItem/buttonText: PLAY NOW", h.Show());
+			// An odd count: the last column pages into view too; no banners: an empty single dialog.
+			OtherGamesController.current.otherGamesListIcons.RemoveAt(11);
+			OtherGamesController.current.otherGamesListBanners.Clear();
+			h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 1", "wait 1", "tap OtherGamesDialog OnNextListClick", "wait 2");
+			Assert.Equal(6 * 190 - 880, Object.FindObjectsOfType<UIScrollView>().First(s => s.name == "scroll").panel.clipOffset.x, 1);
+			Assert.DoesNotContain("error", h.Run("key escape", "wait 1", "tap LobbyScreen OnOtherGamesClick 2", "wait 1"));
+			Assert.DoesNotContain("singleItem", h.Show());
 		}
 	}
 
