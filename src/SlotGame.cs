@@ -502,7 +502,7 @@ public class SlotGame : MonoBehaviour
 					break;
 				}
 				if (m_bet >= bets_array[i-1] && m_bet < bets_array[i]) {
-					index = i;
+					index = i-1;
 					break;
 				}
 			}

@@ -121,10 +121,13 @@ public class SlotTests
 			Assert.Contains("betLabel: 5", h.Show());
 			h.Run("tap GamePanelController OnBetPlusClick");
 			Assert.Contains("betLabel: 1", h.Show());
-			// A bet between two steps moves to the step above.
+			// A bet between two steps moves to the step above, or below.
 			SlotGame.current.bet = 3;
 			h.Run("tap GamePanelController OnBetPlusClick");
 			Assert.Contains("betLabel: 5", h.Show());
+			SlotGame.current.bet = 3;
+			h.Run("tap GamePanelController OnBetMinusClick");
+			Assert.Contains("betLabel: 2", h.Show());
 			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnMaxBetClick");
 			Assert.Contains("totalBetLabel: 100", h.Show());
 			h.Run("tap UISpinButton OnButtonClick", "wait 0.5");
