@@ -476,7 +476,7 @@ public class SlotGame : MonoBehaviour
 		if (!bets_array.ToList().Contains(m_bet)) {
 			for (int i=1; i<bets_array.Length; i++) {
 				if (m_bet < bets_array[0]) {
-					index = i;
+					index = 0;
 					break;
 				}
 				if (m_bet >= bets_array[i-1] && m_bet < bets_array[i]) {
