@@ -154,7 +154,7 @@ public class MatchItem
 
         // Frees the move list before destroying so CanMove can become true.
         OnEndTween();
-        GameObject.Destroy(uiitem);
+        GameObject.Destroy(uiitem.gameObject);
     }
 
     /// <summary>

@@ -212,9 +212,10 @@ public class BonusTests
 			Assert.Equal(start.Cast<MatchItem>(), m.Cast<MatchItem>());
 			Assert.Equal(new Vector3(desk.GetItemPosition(1, 0).x, desk.GetItemPosition(1, 0).y, 0), m[1, 0].uiitem.transform.localPosition);
 			Assert.Equal(0, desk.score);
-			h.Run("send " + Item(3, 4) + " OnPress true", "send " + Item(3, 4) + " OnDrag -50,0", "wait 3");
 			MatchItem[] gone = { start[0, 4], start[1, 4], start[3, 4], start[2, 4], start[4, 4], start[2, 3] };
-			Assert.All(gone, i => Assert.True(i.uiitem == null));
+			GameObject[] tiles = gone.Select(i => i.uiitem.gameObject).ToArray();
+			h.Run("send " + Item(3, 4) + " OnPress true", "send " + Item(3, 4) + " OnDrag -50,0", "wait 3");
+			Assert.All(tiles, t => Assert.True(t == null));
 			// Each line pays (n-2)^1.5 * 3 times the stake / 30, times the cascade step.
 			int pay = Mathf.Max(1, (int)(3f * SlotGame.current.bet * SlotGame.current.lines / 30f));
 			Assert.True(desk.score >= pay + 2 * pay);
