@@ -233,8 +233,16 @@ public class DialogBoxGame : DialogBase
     public UI2DSprite winSpriteWild;
     public UI2DSprite winSpriteScatter;
 
+    bool collected = false;
+
     public void OnCollectClick()
     {
+        // Guards against a second request from double taps.
+        if (collected)
+            return;
+
+        collected = true;
+
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("game", gameName);
         // Only the box id goes to the server; the server result, not the shown count, is applied.

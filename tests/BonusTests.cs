@@ -61,7 +61,7 @@ public class BonusTests
 			Assert.Contains("box" + box + "/prize(Clone)/count: " + prize, show);
 			Assert.Equal(6, show.Split('\n').Count(l => l.Contains("/prize(Clone)/count: ")));
 			Assert.Contains("collect/scaleObject/win: " + prize, show);
-			h.Run("tap DialogBoxGame OnCollectClick", "wait 2");
+			h.Run("tap DialogBoxGame OnCollectClick", "tap DialogBoxGame OnCollectClick", "wait 2");
 			AssertCollected(h, before + prize);
 		}
 	}
