@@ -64,7 +64,7 @@ public class DialogBase : MonoBehaviour
         Destroy(gameObject);
     }
 
-    void OnDestroy()
+    protected virtual void OnDestroy()
     {
         if (OnCloseDialog != null)
             OnCloseDialog(this);

@@ -84,7 +84,7 @@ public class DialogCoinGame : DialogBase
         PrizeSlotObject.OnPrizeSelect += OnPrizeSelect;
     }
 
-    void OnDestroy()
+    protected override void OnDestroy()
     {
         CoinObject.OnCoinClick -= OnCoinClick;
         CoinObject.onSelect -= OnCoinSelect;
@@ -93,6 +93,8 @@ public class DialogCoinGame : DialogBase
 
         // Resumes the slot queue however the dialog is destroyed.
         EventAggregator.CallEvent(ESlotEvent.QueueEventResume, null);
+
+        base.OnDestroy();
     }
 
     Dictionary<int, int[]> stageCoeffs = new Dictionary<int, int[]>();

@@ -124,6 +124,7 @@ public class BonusTests
 			Drop(h, last);
 			Assert.Contains("You won " + win + " coins!", h.Show());
 			h.Run("tap DialogCoinGame OnCollectClick", "wait 2");
+			Assert.Empty(DialogManager.current.dialogsList);
 			AssertCollected(h, before + win);
 			Assert.Equal(25, P(h).Money2);
 		}
