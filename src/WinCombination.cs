@@ -32,7 +32,8 @@ public class WinCombination {
         win_symbol = json.ToInt("symbol");
         win_symbols = json.ToArray<int[]>("pos");
         multiplier = json.ToInt("multiplier");
-        animationFrame = SlotGame.current.symbols[win_symbol].activeFrameType;
+        if (SlotGame.current.symbols.ContainsKey(win_symbol))
+            animationFrame = SlotGame.current.symbols[win_symbol].activeFrameType;
 
         this.winResultInt = winResultInt;
         // Must run after winResultInt and win_symbols are set, because the time is computed from

@@ -66,6 +66,11 @@ public class SlotTests
 			show = h.Run("wait 1.5", "show");
 			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
 			Assert.Contains("Reel 0/Row 1: [1]", show);
+			// A win naming a symbol the machine lacks is shown all the same.
+			Force(h, 1, 1, 1, 2, 3);
+			P(h).ForceWinSymbol = 0;
+			show = h.Run("tap UISpinButton OnButtonClick", "wait 5.5", "show");
+			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
 		}
 	}
 

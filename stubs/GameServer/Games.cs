@@ -242,8 +242,9 @@ namespace GameServerStandIn
                 double w = Pays[sym][count - 3] * bet;
                 lineSum += w;
                 int[][] pos = Enumerable.Range(0, ReelCount).Select(i => i < count ? new[] { cells[i] } : new int[0]).ToArray();
-                winList.Add(J("line", l + 1, "win", w, "symbol", sym, "pos", pos, "multiplier", 1));
+                winList.Add(J("line", l + 1, "win", w, "symbol", p.ForceWinSymbol ?? sym, "pos", pos, "multiplier", 1));
             }
+            p.ForceWinSymbol = null;
             int boost = p.ActiveBoost > 0 ? p.ActiveBoost : 1;
             double total = lineSum * boost;
             if (p.ActiveBoost > 0 && --p.BoostSpins <= 0) p.ActiveBoost = 0;

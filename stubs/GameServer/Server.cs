@@ -276,6 +276,8 @@ namespace GameServerStandIn
         public int[] ForceStops;
         /// <summary>Set by a test: bonus game started by 3 bonus symbols (boxes, fs_boxes, match3, coins).</summary>
         public string ForceBonusGame;
+        /// <summary>Set by a test: the next spin's wins name this symbol id (then cleared).</summary>
+        public int? ForceWinSymbol;
         public Dictionary<int, GameState> Games = new Dictionary<int, GameState>();
         [JsonIgnore] public Random Rng;
 
