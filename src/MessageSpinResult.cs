@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 public class MessageSpinResult : EventMessage {
-	public Dictionary<int, List<SymbolInfo>> winResult;
+	public Dictionary<int, List<SymbolInfo>> winResult = new Dictionary<int, List<SymbolInfo>>();
 	private int[][] winResultInt;
 	public int[] lines = new int[0];
 	public List<WinCombination> winCombinations = new List<WinCombination>();
@@ -55,8 +55,8 @@ public class MessageSpinResult : EventMessage {
         big_win = jsonData.ToBoolean("big_win");
         mega_win = jsonData.ToBoolean("mega_win");
 
-		// This reads winResult and winResultInt, so a response without "reels" leaves them null
-		// when the stop scenarios are built.
+		// This reads winResult and winResultInt, so a response without "reels" builds no stop
+		// scenario and no anticipation.
 		BuildReelsStopScenario();
 	}
 	
@@ -259,7 +259,7 @@ public class MessageSpinResult : EventMessage {
 			SlotGame.current.reels[key].stopScenario = scenario;
 		}
 
-        if (SlotGame.CurrentSpinMode.useAnticipation)
+        if (SlotGame.CurrentSpinMode.useAnticipation && winResultInt != null)
         {
             var anticipation_reels = SlotGame.CurrentAnticipation.anticipationReels;
             int[] symbols_ids = SlotGame.CurrentAnticipation.anticipationSymbols;
