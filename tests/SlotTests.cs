@@ -71,6 +71,11 @@ public class SlotTests
 			Assert.Contains("infoLabel: LINE 10 PAYS 5", show);
 			Assert.Contains("Reel 0/Row 1: [1]", show);
 			Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<UIFrameMeshRenderer>().Length);
+			// A win naming a symbol the machine lacks is shown all the same.
+			Force(h, 1, 1, 1, 2, 3);
+			P(h).ForceWinSymbol = 0;
+			show = h.Run("tap UISpinButton OnButtonClick", "wait 5.5", "show");
+			Assert.Contains("infoLabel: LINE 1 PAYS 5", show);
 		}
 	}
 
@@ -174,10 +179,13 @@ public class SlotTests
 			Assert.Contains("betLabel: 5", h.Show());
 			h.Run("tap GamePanelController OnBetPlusClick");
 			Assert.Contains("betLabel: 1", h.Show());
-			// A bet between two steps moves to the step above.
+			// A bet between two steps moves to the step above, or below.
 			SlotGame.current.bet = 3;
 			h.Run("tap GamePanelController OnBetPlusClick");
 			Assert.Contains("betLabel: 5", h.Show());
+			SlotGame.current.bet = 3;
+			h.Run("tap GamePanelController OnBetMinusClick");
+			Assert.Contains("betLabel: 2", h.Show());
 			h.Run("tap GamePanelController OnBetMinusClick", "tap GamePanelController OnMaxBetClick");
 			Assert.Contains("totalBetLabel: 100", h.Show());
 			h.Run("tap UISpinButton OnButtonClick", "wait 0.5");
