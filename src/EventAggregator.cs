@@ -24,7 +24,7 @@ public class EventAggregator : MonoBehaviour {
 	void Awake() {
 		// Fills in a key for event values 0 to 108 so the += and -= below find an entry; any other
 		// value throws KeyNotFoundException.
-		for(int i = 0; i < 109; i++) {
+		for(int i = 0; i < (int)ESlotEvent.count; i++) {
 			listeners.Add((ESlotEvent)i, null);
 		}
 	}
