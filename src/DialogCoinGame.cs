@@ -368,8 +368,8 @@ public class DialogCoinGame : DialogBase
         bigRoundText.text = Localization.Get("TEXT_COIN_ROUND") + " : " + round.ToString();
         bigRoundText.depth = 20;
 
-        TweenScale obj = TweenScale.Begin(bigRoundText.gameObject, 0.8f, Vector2.one);
-        obj.method = UITweener.Method.BounceIn;
+        TweenScale scaleObj = TweenScale.Begin(bigRoundText.gameObject, 0.8f, Vector2.one);
+        scaleObj.method = UITweener.Method.BounceIn;
 
         TweenAlpha alpObj = TweenAlpha.Begin(bigRoundText.gameObject, 0.5f, 0.0f);
         alpObj.delay = 1;
