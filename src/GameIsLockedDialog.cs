@@ -68,21 +68,21 @@ public class GameIsLockedDialog : DialogBase {
 		if( game_id * 4 <= Player.current.artefacts_level + 4 ){ // If any game in any artefact is unlocked
 			// Shows level % 4 artifacts in order: level 6 shows artifacts 1 and 2, and level 8
 			// shows none.
-			int unlockFlag = Player.current.artefacts_level % 4;
+			int artifacts = Player.current.artefacts_level % 4;
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact1.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact2.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact3.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact4.gameObject.SetActive( true );
 			}
 
