@@ -43,7 +43,7 @@ public class GameIsLockedDialog : DialogBase {
 			bundle = www.assetBundle;
 			// The bundle's first asset is taken as the pack prefab.
 			var go = bundle.LoadAsset<GameObject> (bundle.GetAllAssetNames()[0]);
-			inst = (GameObject) Object.Instantiate(go);
+			inst = Object.Instantiate(go);
 			inst.transform.SetParent(scaleObject.transform);
 			inst.transform.localPosition = new Vector3(0f,30f,0f); 
 			inst.transform.localScale = Vector3.one * 0.6f; 
