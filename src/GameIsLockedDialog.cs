@@ -43,7 +43,7 @@ public class GameIsLockedDialog : DialogBase {
 			bundle = www.assetBundle;
 			// The bundle's first asset is taken as the pack prefab.
 			var go = bundle.LoadAsset<GameObject> (bundle.GetAllAssetNames()[0]);
-			inst = (GameObject) Object.Instantiate(go);
+			inst = Object.Instantiate(go);
 			inst.transform.SetParent(scaleObject.transform);
 			inst.transform.localPosition = new Vector3(0f,30f,0f); 
 			inst.transform.localScale = Vector3.one * 0.6f; 
@@ -68,21 +68,21 @@ public class GameIsLockedDialog : DialogBase {
 		if( game_id * 4 <= Player.current.artefacts_level + 4 ){ // If any game in any artefact is unlocked
 			// Shows level % 4 artifacts in order: level 6 shows artifacts 1 and 2, and level 8
 			// shows none.
-			int unlockFlag = Player.current.artefacts_level % 4;
+			int artifacts = Player.current.artefacts_level % 4;
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact1.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact2.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact3.gameObject.SetActive( true );
 			}
 
-			if(unlockFlag-- > 0){
+			if(artifacts-- > 0){
 				mgp.artifact4.gameObject.SetActive( true );
 			}
 
