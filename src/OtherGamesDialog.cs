@@ -53,7 +53,7 @@ public class OtherGamesDialog : DialogBase {
 		foreach (OtherGamesInfo info in infoList) {
 			// Clones the template item and puts it under the same parent so the grid lays them out
 			// together.
-			OtherGamesDialogItem newItem = (OtherGamesDialogItem)Instantiate(blankItem);
+			OtherGamesDialogItem newItem = Instantiate(blankItem);
 			
 			newItem.transform.SetParent(blankItem.transform.parent);
 			newItem.transform.localScale = Vector3.one;
