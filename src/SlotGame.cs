@@ -966,7 +966,6 @@ public class SlotGame : MonoBehaviour
 
 	public Vector3 GetSymbolPosition(int x, int y)
 	{
-		Vector3 rez = reels [x].symbols_on_reel [y].transform.position;
-		return rez;
+		return reels [x].symbols_on_reel [y].transform.position;
 	}
 }
