@@ -55,6 +55,6 @@ public class PrizeSlotObject : MonoBehaviour
     public void ShowPrize()
     {
         // Fades the coin out over one second.
-        TweenAlpha tween = TweenAlpha.Begin(currentCoin.gameObject, 1f, 0f);
+        TweenAlpha.Begin(currentCoin.gameObject, 1f, 0f);
     }
 }
