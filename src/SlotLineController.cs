@@ -222,8 +222,7 @@ public class SlotLineController : MonoBehaviour {
 	public string ColorToHex(Color32 color)
 	{
 		// Alpha is dropped; the result has the form "0xRRGGBB".
-		string hex = "0x" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return "0x" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 
 	public Color HexToColor(string hex)
