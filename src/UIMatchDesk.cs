@@ -105,7 +105,7 @@ public class UIMatchDesk : MonoBehaviour {
   public void Awake()
   {
     // Scales payouts to the slot stake: bet 2 with 15 lines gives 2 * 15 / 30 = 1.0.
-    betCoeff = (float)SlotGame.current.bet * SlotGame.current.lines / 30f;
+    betCoeff = SlotGame.current.bet * SlotGame.current.lines / 30f;
     current = this;
     // Must run before Start, because GenerateItem reads itemCache.
     FillSpriteList();
