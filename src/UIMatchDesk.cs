@@ -254,9 +254,9 @@ public class UIMatchDesk : MonoBehaviour {
   {
     int count = 0;
     // Looks at up to 3 cells to the left. Two equal ids there would make a line with this tile.
-    for (int sprId = x - 1; sprId >= 0 && sprId >= x - 3; sprId--)
+    for (int prevX = x - 1; prevX >= 0 && prevX >= x - 3; prevX--)
     {
-      if (this.matrix[sprId, y].id == id)
+      if (this.matrix[prevX, y].id == id)
       {
         count++;
       }
@@ -266,9 +266,9 @@ public class UIMatchDesk : MonoBehaviour {
       return false;
     }
     count = 0;
-    for (int srtId = y - 1; srtId >= 0 & srtId >= y - 3; srtId--)
+    for (int prevY = y - 1; prevY >= 0 & prevY >= y - 3; prevY--)
     {
-      if (this.matrix[x, srtId].id == id)
+      if (this.matrix[x, prevY].id == id)
       {
         count++;
       }
