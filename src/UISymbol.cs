@@ -215,18 +215,18 @@ public class UISymbol : MonoBehaviour {
     public void FadeReplaceSymbol(SymbolInfo new_symbol) {
         // The temporary renderer shows the old sprite while the real renderer fades in the new one
         // from alpha 0.
-        var newSymbol = NGUITools.AddChild<SpriteRenderer>(gameObject);
-        newSymbol.sortingOrder = normalDepth + 1;
-        newSymbol.sprite = symbol.normalSprite;
+        var oldSymbol = NGUITools.AddChild<SpriteRenderer>(gameObject);
+        oldSymbol.sortingOrder = normalDepth + 1;
+        oldSymbol.sprite = symbol.normalSprite;
 
         spriteSymbol.color = new Color(1, 1, 1, 0);
         spriteSymbol.sortingOrder = normalDepth;
         spriteSymbol.sprite = new_symbol.normalSprite;
 
-        TweenAlpha.Begin(newSymbol.gameObject, 0.3f, 0);
+        TweenAlpha.Begin(oldSymbol.gameObject, 0.3f, 0);
         TweenAlpha.Begin(spriteSymbol.gameObject, 0.3f, 1);
         // The old sprite is removed once its fade out has played.
-        Destroy(newSymbol.gameObject, 0.3f);
+        Destroy(oldSymbol.gameObject, 0.3f);
 
         symbol = new_symbol;
     }
