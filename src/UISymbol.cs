@@ -203,7 +203,7 @@ public class UISymbol : MonoBehaviour {
     }
 
     public void ShowCastomFrame(GameObject prefab, float time) {
-        GameObject obj = Instantiate(prefab) as GameObject;
+        GameObject obj = Instantiate(prefab);
         obj.transform.SetParent(transform);
         obj.transform.localScale = Vector3.one;
 
