@@ -203,13 +203,13 @@ public class UISymbol : MonoBehaviour {
     }
 
     public void ShowCastomFrame(GameObject prefab, float time) {
-        GameObject obj = Instantiate(prefab);
-        obj.transform.SetParent(transform);
-        obj.transform.localScale = Vector3.one;
+        GameObject customFrame = Instantiate(prefab);
+        customFrame.transform.SetParent(transform);
+        customFrame.transform.localScale = Vector3.one;
 
-        obj.transform.localPosition = Vector3.zero;
+        customFrame.transform.localPosition = Vector3.zero;
 
-        Destroy(obj, time);
+        Destroy(customFrame, time);
     }
 
     public void FadeReplaceSymbol(SymbolInfo new_symbol) {
