@@ -45,7 +45,7 @@ public class SlotTests
 	static int[][] ServerValues(Harness h)
 	{
 		int[] stops = P(h).Games[1].Stops;
-		return Enumerable.Range(0, 5).Select(i => Enumerable.Range(0, 3).Select(r => Server.Strips(1)[i][(stops[i] + r) % 30]).ToArray()).ToArray();
+		return Enumerable.Range(0, Server.ReelCount).Select(i => Enumerable.Range(0, Server.Rows).Select(r => Server.Strips(1)[i][(stops[i] + r) % 30]).ToArray()).ToArray();
 	}
 
 	[Fact]

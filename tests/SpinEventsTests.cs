@@ -26,7 +26,7 @@ public class SpinEventsTests
 
 	static int[] Row1(int symbol)
 	{
-		return Enumerable.Range(0, 5).Select(i => Server.StopFor(1, i, symbol, 1)).ToArray();
+		return Enumerable.Range(0, Server.ReelCount).Select(i => Server.StopFor(1, i, symbol, 1)).ToArray();
 	}
 
 	[Fact]
