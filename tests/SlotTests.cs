@@ -333,7 +333,7 @@ public class SlotTests
 	static List<ESlotEvent> Record(ESlotEvent[] events)
 	{
 		List<ESlotEvent> seen = new List<ESlotEvent>();
-		foreach (ESlotEvent e in events) { ESlotEvent x = e; EventAggregator.AddListener(x, m => seen.Add(x)); }
+		foreach (ESlotEvent e in events) EventAggregator.AddListener(e, m => seen.Add(e));
 		return seen;
 	}
 
