@@ -45,7 +45,7 @@ public class SlotTests
 	static int[][] ServerValues(Harness h)
 	{
 		int[] stops = P(h).Games[1].Stops;
-		return Enumerable.Range(0, 5).Select(i => Enumerable.Range(0, 3).Select(r => Server.Strips(1)[i][(stops[i] + r) % 30]).ToArray()).ToArray();
+		return Enumerable.Range(0, Server.ReelCount).Select(i => Enumerable.Range(0, Server.Rows).Select(r => Server.Strips(1)[i][(stops[i] + r) % 30]).ToArray()).ToArray();
 	}
 
 	[Fact]
@@ -333,7 +333,7 @@ public class SlotTests
 	static List<ESlotEvent> Record(ESlotEvent[] events)
 	{
 		List<ESlotEvent> seen = new List<ESlotEvent>();
-		foreach (ESlotEvent e in events) { ESlotEvent x = e; EventAggregator.AddListener(x, m => seen.Add(x)); }
+		foreach (ESlotEvent e in events) EventAggregator.AddListener(e, m => seen.Add(e));
 		return seen;
 	}
 
