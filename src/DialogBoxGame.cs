@@ -113,7 +113,7 @@ public class DialogBoxGame : DialogBase
     {
         yield return new WaitForSeconds(1);
 
-        GameObject prize_go = (GameObject)Instantiate(openBoxAnimation);
+        GameObject prize_go = Instantiate(openBoxAnimation);
         prize_go.transform.parent = parent.transform;
         prize_go.transform.localPosition = new Vector3(0, 80 ,0);
         prize_go.transform.localEulerAngles = new Vector3(-88, 179, 179);
@@ -172,7 +172,7 @@ public class DialogBoxGame : DialogBase
         SpriteAnimationAtlas animScript = trans.GetComponentInChildren<SpriteAnimationAtlas>();
         animScript.PlayAnimation();
         // Each box gets its own copy of the hidden template, which stays inactive for reuse.
-        Transform tapPrizeContent = (Transform)Instantiate(prizeContent);
+        Transform tapPrizeContent = Instantiate(prizeContent);
         tapPrizeContent.gameObject.SetActive(true);
         UI2DSprite prizeTypeSprite = tapPrizeContent.GetComponentInChildren<UI2DSprite>();
         UILabel prizeCountLabel = tapPrizeContent.GetComponentInChildren<UILabel>();

@@ -317,7 +317,7 @@ public class DialogCoinGame : DialogBase
 
     IEnumerator WaitAndLoose()
     {
-		GameObject go_scull = (GameObject)Instantiate(scull_loose_animation);
+		GameObject go_scull = Instantiate(scull_loose_animation);
 		go_scull.transform.SetParent(transform);
 		go_scull.transform.localScale = Vector3.one;
 		go_scull.transform.localPosition = new Vector3(0, 160, 0);

@@ -40,7 +40,7 @@ public class DialogManager : MonoBehaviour
         int sortingOrder = GetSortingOrderForNewDialog();
 		// The prefab path is the enum name under Dialogs; a missing prefab fails at Instantiate.
 		GameObject prefab = Resources.Load<GameObject>("Dialogs/" + dialogType);
-		GameObject dialogObj = (GameObject) Instantiate(prefab, Vector3.zero, Quaternion.identity);
+		GameObject dialogObj = Instantiate(prefab, Vector3.zero, Quaternion.identity);
 		DialogBase dialogComponent = dialogObj.GetComponent<DialogBase>();
         if (dialogComponent.dialogPanel != null)
             dialogComponent.dialogPanel.depth = sortingOrder;
@@ -60,7 +60,7 @@ public class DialogManager : MonoBehaviour
             return null;
 
         int sortingOrder = GetSortingOrderForNewDialog();
-        GameObject dialogObj = (GameObject)Instantiate(dialogPrefab, Vector3.zero, Quaternion.identity);
+        GameObject dialogObj = Instantiate(dialogPrefab, Vector3.zero, Quaternion.identity);
         DialogBase dialogComponent = dialogObj.GetComponent<DialogBase>();
         if (dialogComponent.dialogPanel != null)
             dialogComponent.dialogPanel.depth = sortingOrder;
